@@ -1,4 +1,3 @@
-using Imagio;
 using Microsoft.Win32;
 using InstalledPrograms;
 using ProgramMatching;
@@ -59,7 +58,7 @@ namespace InstalledProgramScanner
             }
             catch(Exception ex)
             {
-                AppServices.SystemHelper.LogException(ex);
+                SystemHelper.LogException(ex);
             }
             // Null is returned for an empty name, for a name found under neither Uninstall path,
             // and for any exception.
@@ -191,7 +190,7 @@ namespace InstalledProgramScanner
             }
             catch (Exception ex)
             {
-                AppServices.SystemHelper.LogException(ex);
+                SystemHelper.LogException(ex);
             }
             return null;
         }
@@ -247,7 +246,7 @@ namespace InstalledProgramScanner
                                     // Any failure while extracting or comparing the icon is
                                     // swallowed and leaves the bonus at 0.
                                     matches = 0;
-                                    bool same = ComparingImages.CompareMemCmp(displayIconBMP, file);
+                                    bool same = CompareBitmaps(displayIconBMP, file);
                                     if (same)
                                     {
                                         matches = 100;
@@ -338,7 +337,7 @@ namespace InstalledProgramScanner
 
                                             if (file != null)
                                             {
-                                                same = ComparingImages.CompareMemCmp(DisplayIconBMP, file);
+                                                same = CompareBitmaps(DisplayIconBMP, file);
                                                 if (same)
                                                 {
                                                     matches = 100;
@@ -463,7 +462,7 @@ namespace InstalledProgramScanner
             }
             catch (Exception ex)
             {
-                AppServices.SystemHelper.LogException(ex);
+                SystemHelper.LogException(ex);
                 // On any exception, the entries gathered up to that point are returned rather than
                 // an empty map.
                 return list;
@@ -490,7 +489,7 @@ namespace InstalledProgramScanner
                     PopulateUninstallKeysSkipHidden(HKLMUninstall, machineSubKeys, listAll, showHiddenPrograms, list);
                 }
 
-                if (AppServices.SystemHelper.GetOsVersion().Major > 5)
+                if (SystemHelper.GetOsVersion().Major > 5)
                 {
                     string[] win32AppSubKeys = null;
                     string[] userSubKeys = null;
@@ -498,7 +497,7 @@ namespace InstalledProgramScanner
                     RegistryKey loggedInUserUninstall = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall", false);
                     if (loggedInUserUninstall != null && loggedInUserUninstall.GetSubKeyNames().Length > 0)
                     {
-                        if (AppServices.SystemHelper.GetOsVersion().Major > 5)
+                        if (SystemHelper.GetOsVersion().Major > 5)
                         {
                             userSubKeys = loggedInUserUninstall.GetSubKeyNames();
                             PopulateUninstallKeysSkipHidden(loggedInUserUninstall, userSubKeys, listAll, showHiddenPrograms, list);
@@ -509,7 +508,7 @@ namespace InstalledProgramScanner
 
                     if (installer != null && installer.GetSubKeyNames().Length > 0)
                     {
-                        if (AppServices.SystemHelper.GetOsVersion().Major > 5)
+                        if (SystemHelper.GetOsVersion().Major > 5)
                         {
                             win32AppSubKeys = installer.GetSubKeyNames();
                             PopulateUninstallKeysSkipHidden(installer, win32AppSubKeys, listAll, showHiddenPrograms, list);
@@ -519,7 +518,7 @@ namespace InstalledProgramScanner
             }
             catch (Exception ex)
             {
-                AppServices.SystemHelper.LogException(ex);
+                SystemHelper.LogException(ex);
             }
 
             return list;
@@ -597,7 +596,7 @@ namespace InstalledProgramScanner
                 }
                 catch (Exception ex)
                 {
-                    AppServices.SystemHelper.LogException(ex);
+                    SystemHelper.LogException(ex);
                 }
             }
 

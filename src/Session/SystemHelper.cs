@@ -22,6 +22,7 @@ namespace Session {
     using System.Linq;
     using InstalledProgramScanner;
     using ComponentOwl.BetterListView;
+    using StringLookup;
 
 
     internal partial class SystemHelper {
@@ -74,13 +75,13 @@ namespace Session {
             try {
                 InstalledAppScanner.DemandRegistryWriteAccess();
 
-                InstalledAppScanner.RegisterMenuEntry(LocalizedStrings.GetString(8654),
+                InstalledAppScanner.RegisterShellMenu(LocalizedStrings.GetString(8654),
                     ApplicationHost.appFolder + LocalizedStrings.GetString(8676),
                     ApplicationHost.appFolder + LocalizedStrings.GetString(8726),
                     LocalizedStrings.GetString(8764),
                     LocalizedStrings.GetString(8822));
 
-                InstalledAppScanner.RegisterMenuEntry(LocalizedStrings.GetString(8896),
+                InstalledAppScanner.RegisterShellMenu(LocalizedStrings.GetString(8896),
                     ApplicationHost.appFolder + LocalizedStrings.GetString(8918),
                     ApplicationHost.appFolder + LocalizedStrings.GetString(8968),
                     LocalizedStrings.GetString(9006),
