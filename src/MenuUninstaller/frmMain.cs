@@ -358,6 +358,7 @@ namespace MenuUninstaller
             this.picIcon.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
             this.picIcon.TabIndex = 4;
             this.picIcon.TabStop = false;
+            this.picIcon.Click += new System.EventHandler(this.picIcon_Click);
             // 
             // lnkUpgrade
             // 
@@ -421,6 +422,8 @@ namespace MenuUninstaller
             this.pcbCancel.TabIndex = 12;
             this.pcbCancel.TabStop = false;
             this.pcbCancel.Click += new System.EventHandler(this.pcbCancel_Click2);
+            this.pcbCancel.MouseEnter += new System.EventHandler(this.p1_MouseEnter);
+            this.pcbCancel.MouseLeave += new System.EventHandler(this.p1_MouseLeave);
             // 
             // pcbSend
             // 
@@ -434,6 +437,8 @@ namespace MenuUninstaller
             this.pcbSend.TabIndex = 16;
             this.pcbSend.TabStop = false;
             this.pcbSend.Click += new System.EventHandler(this.pcbXLong_Click);
+            this.pcbSend.MouseEnter += new System.EventHandler(this.pcbSend_MouseEnter);
+            this.pcbSend.MouseLeave += new System.EventHandler(this.pcbSend_MouseLeave);
             // 
             // lstUserFeedback
             // 

@@ -363,6 +363,8 @@ namespace MenuUninstaller
             this.picOK.TabIndex = 0x12;
             this.picOK.TabStop = false;
             this.picOK.Click += new EventHandler(this.picOK_Click_1);
+            this.picOK.MouseEnter += new EventHandler(this.picOK_MouseEnter);
+            this.picOK.MouseLeave += new EventHandler(this.picOK_MouseLeave);
             this.picCancel.BackColor = Color.Transparent;
             this.picCancel.Cursor = Cursors.Hand;
             this.picCancel.Image = ((Image)(resources.GetObject("picCancel.Image")));
@@ -373,6 +375,8 @@ namespace MenuUninstaller
             this.picCancel.TabIndex = 0x11;
             this.picCancel.TabStop = false;
             this.picCancel.Click += new EventHandler(this.picClose_Click);
+            this.picCancel.MouseEnter += new EventHandler(this.picCancel_MouseEnter);
+            this.picCancel.MouseLeave += new EventHandler(this.picCancel_MouseLeave);
             this.picSkip.BackColor = Color.Transparent;
             this.picSkip.Cursor = Cursors.Hand;
             this.picSkip.Image = ((Image)(resources.GetObject("picSkip.Image")));
@@ -383,6 +387,8 @@ namespace MenuUninstaller
             this.picSkip.TabIndex = 0x13;
             this.picSkip.TabStop = false;
             this.picSkip.Click += new EventHandler(this.picSkip_Click);
+            this.picSkip.MouseEnter += new EventHandler(this.picSkip_MouseEnter);
+            this.picSkip.MouseLeave += new EventHandler(this.picSkip_MouseLeave);
             this.linkRate.AutoSize = true;
             this.linkRate.BackColor = Color.Transparent;
             this.linkRate.Font = new Font("Microsoft Sans Serif", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
