@@ -524,7 +524,7 @@ namespace Session {
 
                     // Returns true only if the TCP connect to port 80 completes within 2000 ms. A
                     // timeout or any socket error counts as offline.
-                    bool connectionUp = result.AsyncWaitHandle.WaitOne(2000, true);
+                    bool connectionUp = result.AsyncWaitHandle.WaitOne(2000, true) && sock.Connected;
 
                     return connectionUp;
                 } catch {
