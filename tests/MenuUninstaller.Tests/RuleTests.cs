@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using InstalledPrograms;
+using InstalledProgramScanner;
+using MenuUninstaller;
+using Microsoft.Win32;
+using ProgramMatching;
+using Session;
+using UninstallEntries;
+using Xunit;
+
+namespace MenuUninstaller.Tests
+{
+    /// <summary>The rules that the uninstall jobs rest on.</summary>
+    public class RuleTests : TestBase
+    {
+        private static List<string> Matches(string name, params string[] entries)
+        {
+            Dictionary<string, InstalledProgram> found = ProgramFinder.FindMatches(name, entries.ToDictionary(e => e, e => (RegistryKey)null), "");
+            return found == null ? null : found.Keys.ToList();
+        }
+
+        [Fact]
+        public void FindMatchesNeedsEveryTypedWord()
+        {
+            // Space, hyphen, dot and backslash split words on both sides.
+            Assert.Equal(new[] { @"C:\Tools\Foo Bar App\setup.exe" }, Matches("Foo-Bar.App", @"C:\Tools\Foo Bar App\setup.exe", @"C:\Tools\Foobar\setup.exe"));
+            // An entry sharing only some of the words is dropped when there are others.
+            Assert.Equal(new[] { "Foo Bar" }, Matches("Foo Bar", "Foo Baz", "Foo Bar"));
+            // A lone candidate sharing a single word is kept.
+            Assert.Equal(new[] { "Foo Qux" }, Matches("Foo Bar", "Foo Qux"));
+            Assert.Null(Matches("Foo Bar", "Baz Qux"));
+            Assert.Null(Matches("  ", "Foo Bar"));
+        }
+
+        private static Dictionary<string, InstalledProgram> Find(string name)
+        {
+            return (Dictionary<string, InstalledProgram>)InstalledAppScanner.FindInstalledProgram(name, "", "");
+        }
+
+        [Fact]
+        public void FindInstalledProgramMatchesTheSubkeyNameOrTheUninstallPath()
+        {
+            AddEntry("Foo App", null);
+            AddEntry("Other Name", null).SetValue("UninstallString", @"C:\Program Files\Baz Tool\uninst.exe");
+
+            // The subkey name, ignoring case.
+            Assert.Equal("Foo App", Find("FOO APP").Single().Value.GetRegistryKey().GetValue("DisplayName"));
+            // No subkey by that name: the words of the uninstall path.
+            Assert.Equal("Other Name", Find("Baz Tool").Single().Value.GetRegistryKey().GetValue("DisplayName"));
+        }
+
+        [Fact]
+        public void FindInstalledProgramPutsTheBetterScoredSetFirst()
+        {
+            // The subkey's name scores its 2 space-separated words; the uninstall path shares all 3
+            // words of the name.
+            AddEntry("Baz-Tool Pro", null);
+            AddEntry("Other Name", null).SetValue("UninstallString", @"C:\Baz\Tool\Pro\uninst.exe");
+
+            Dictionary<string, InstalledProgram> found = Find("Baz-Tool Pro");
+
+            Assert.Equal(new[] { "Other Name", "Baz-Tool Pro" }, found.Values.Select(p => p.GetRegistryKey().GetValue("DisplayName")));
+        }
+
+        [Fact]
+        public void ShortcutTargetWithAProductCodeFindsItsEntry()
+        {
+            AddEntry("{s10124-s10130}", null).SetValue("ProductID", "12345");
+            string link = Path.Combine(WorkFolder, "Unrelated.lnk");
+            WriteShellLink(link, "/opt/s9932/s9954abcde{s10124-s10130}s9976/app.exe", WorkFolder);
+            string shown = null;
+
+            RunDialog(() => ApplicationHost.Main(new[] { link }), dialog =>
+            {
+                shown = Field<Label>(dialog, "lblMessage").Text;
+                Handler(dialog, "pcbCancel_Click2");
+            });
+
+            Assert.Equal("{s10124-s10130}", ApplicationHost.parsedString);
+            Assert.Equal("Remove {s10124-s10130}", shown);
+        }
+
+        [Fact]
+        public void RunUninstallCommandsSkipsEntriesWithoutACommandAndLogsOnesThatCannotStart()
+        {
+            string skipped = Path.Combine(WorkFolder, "skipped");
+            string ran = Path.Combine(WorkFolder, "ran");
+            RegistryKey noCommand = AddEntry("No Command", null);
+            noCommand.SetValue("s11546", WriteFileCommand(skipped));
+            string log = Log(11480);
+
+            SystemHelper.RunUninstallCommands(new List<RegistryKey> { noCommand, AddEntry("Broken", "/nonexistent/uninstall --quiet"), AddEntry("Works", WriteFileCommand(ran)) }, UninstallChoiceMode.Standard);
+
+            string written = Log(11480).Substring(log.Length);
+            Assert.True(WaitFor(() => File.Exists(ran)));
+            Assert.False(File.Exists(skipped));
+            Assert.DoesNotContain("dir of No Command", written);
+            Assert.Contains("s12082dir of Brokens12088", written);
+            Assert.Contains("s12006dir of Workss12012", written);
+        }
+    }
+}
