@@ -12,7 +12,8 @@ namespace SystemTrayNotification
         public SystemTrayNotification(string text)
         {
             notifyIcon.Icon = MenuUninstaller.Properties.Resources.SystemTrayApp;
-            notifyIcon.Text = text;
+            // Windows takes at most 63 characters of tray text.
+            notifyIcon.Text = text.Length > 63 ? text.Substring(0, 63) : text;
         }
 
         public bool Visibility
