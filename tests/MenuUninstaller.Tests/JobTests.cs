@@ -197,6 +197,8 @@ namespace MenuUninstaller.Tests
                 input.Controls.OfType<TextBox>().Single().Text = "too many ads";
                 ((Button)input.AcceptButton).PerformClick();
             }));
+            // The input box hands its text on once its modal loop has ended.
+            Assert.True(WaitFor(() => Field<string>(rate, "m_Comment") == "too many ads"));
             rate.Invoke(new MethodInvoker(() => Handler(rate, "picOK_Click_1")));
 
             Assert.True(thread.Join(10000));
