@@ -65,13 +65,28 @@ namespace ComponentOwl.BetterListView
         }
     }
 
-    public class BetterListViewColumnHeaderCollection : Collection<BetterListViewColumnHeader>
+    /// <summary>A collection that repaints its list when something is added.</summary>
+    public class BetterListViewCollection<T> : Collection<T>
     {
         private readonly Control owner;
 
-        public BetterListViewColumnHeaderCollection(Control owner)
+        public BetterListViewCollection(Control owner)
         {
             this.owner = owner;
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            owner.Invalidate();
+        }
+    }
+
+    public class BetterListViewColumnHeaderCollection : BetterListViewCollection<BetterListViewColumnHeader>
+    {
+        public BetterListViewColumnHeaderCollection(Control owner)
+            : base(owner)
+        {
         }
 
         public void AddRange(object[] columns)
@@ -80,28 +95,6 @@ namespace ComponentOwl.BetterListView
             {
                 Add(column);
             }
-        }
-
-        protected override void InsertItem(int index, BetterListViewColumnHeader item)
-        {
-            base.InsertItem(index, item);
-            owner.Invalidate();
-        }
-    }
-
-    public class BetterListViewItemCollection : Collection<BetterListViewItem>
-    {
-        private readonly Control owner;
-
-        public BetterListViewItemCollection(Control owner)
-        {
-            this.owner = owner;
-        }
-
-        protected override void InsertItem(int index, BetterListViewItem item)
-        {
-            base.InsertItem(index, item);
-            owner.Invalidate();
         }
     }
 
@@ -116,13 +109,13 @@ namespace ComponentOwl.BetterListView
         {
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
             Columns = new BetterListViewColumnHeaderCollection(this);
-            Items = new BetterListViewItemCollection(this);
+            Items = new BetterListViewCollection<BetterListViewItem>(this);
             ColorGridLines = SystemColors.ControlLight;
         }
 
         public BetterListViewColumnHeaderCollection Columns { get; private set; }
 
-        public BetterListViewItemCollection Items { get; private set; }
+        public BetterListViewCollection<BetterListViewItem> Items { get; private set; }
 
         public Color ColorGridLines { get; set; }
 
@@ -185,15 +178,15 @@ namespace ComponentOwl.BetterListView
             int x = 0;
             using (Pen grid = new Pen(ColorGridLines))
             {
-                foreach (BetterListViewColumnHeader column in Columns)
+                for (int index = 0; index < Columns.Count; index++)
                 {
+                    BetterListViewColumnHeader column = Columns[index];
                     Rectangle header = new Rectangle(x, 0, column.Width, height);
                     g.FillRectangle(SystemBrushes.Control, header);
                     TextRenderer.DrawText(g, column.Text, Font, header, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                     g.DrawRectangle(SystemPens.ControlDark, header.X, header.Y, header.Width - 1, header.Height - 1);
                     for (int row = 0; row < Items.Count; row++)
                     {
-                        int index = Columns.IndexOf(column);
                         object cell = index == 0 ? Items[row].Text : index <= Items[row].SubItems.Count ? Items[row].SubItems[index - 1] : null;
                         Rectangle bounds = new Rectangle(x, (row + 1) * height, column.Width, height);
                         Image image = cell as Image;

@@ -87,7 +87,7 @@ namespace ShaperRater
         private int StarAt(Point location)
         {
             int star = (int)(location.X / StarWidth) + 1;
-            return star <= LabelTextItems.Length && location.Y < RadiusOuter * 2 + 2 ? star : 0;
+            return star <= LabelTextItems.Length && location.Y < StarWidth ? star : 0;
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -133,16 +133,9 @@ namespace ShaperRater
                     float radius = i % 2 == 0 ? RadiusOuter : inner;
                     points[i] = new PointF(centreX + (float)(radius * Math.Cos(angle)), 1 + RadiusOuter + (float)(radius * Math.Sin(angle)));
                 }
-                if (star <= hoverRating)
+                if (star <= hoverRating || star <= currentRating)
                 {
-                    using (Brush brush = new SolidBrush(ShapeColorHover))
-                    {
-                        e.Graphics.FillPolygon(brush, points);
-                    }
-                }
-                else if (star <= currentRating)
-                {
-                    using (Brush brush = new SolidBrush(FillColor))
+                    using (Brush brush = new SolidBrush(star <= hoverRating ? ShapeColorHover : FillColor))
                     {
                         e.Graphics.FillPolygon(brush, points);
                     }
@@ -155,7 +148,8 @@ namespace ShaperRater
                     }
                 }
             }
-            Rectangle label = new Rectangle((int)(StarWidth * LabelTextItems.Length), 0, Math.Max(0, Width - (int)(StarWidth * LabelTextItems.Length)), Height);
+            int stars = (int)(StarWidth * LabelTextItems.Length);
+            Rectangle label = new Rectangle(stars, 0, Math.Max(0, Width - stars), Height);
             TextRenderer.DrawText(e.Graphics, labelText, Font, label, ForeColor, Flags(LabelAlignment));
         }
 
