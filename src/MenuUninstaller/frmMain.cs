@@ -55,6 +55,9 @@ namespace MenuUninstaller
 
             this.rater1.LabelText = LocalizedStrings.getLangText(0);
             Console.WriteLine(LocalizedStrings.getLangText(22));
+            // The handle exists before the check can report, so its BeginInvoke always reaches
+            // the dialog, which shows the question once its loop runs.
+            CreateHandle();
             // The stopwatch only covers creating and starting the thread, not the update check
             // itself, which runs on after Stop.
             SystemHelper.Timer.Reset();

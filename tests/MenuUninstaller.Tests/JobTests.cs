@@ -254,17 +254,38 @@ namespace MenuUninstaller.Tests
         }
 
         [Fact]
-        public void UpdateCheckReadsTheVersionDocument()
+        public void NewerVersionIsOfferedWhileTheDialogIsOpen()
         {
-            string version, url;
             File.WriteAllText("s13850", "<s13938><s13964>99.1</s13964><s13982>https://example.invalid/setup.exe</s13982></s13938>");
+            AddEntry("Foo App", null);
+            ApplicationHost.shortcutPath = Path.Combine(WorkFolder, "Foo App.appref-ms");
+            File.WriteAllText(ApplicationHost.shortcutPath, "");
+            Thread thread = new Thread(() => SystemHelper.controlUninstall("Foo App", "s9862"));
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Form prompt = null;
+            Assert.True(WaitFor(() => (prompt = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "s98")) != null && prompt.Visible), "no upgrade question");
+            string text = null;
+            bool dialogShown = false;
+            Form owner = null;
 
-            Assert.True(SystemHelper.CheckForUpdate(out version, out url));
-            Assert.Equal("99.1", version);
-            Assert.Equal("https://example.invalid/setup.exe", url);
+            prompt.Invoke(new MethodInvoker(() =>
+            {
+                text = Field<string>(prompt, "msgbox_text");
+                owner = prompt.Owner;
+                dialogShown = ApplicationHost.frmmain.Visible;
+                prompt.DialogResult = DialogResult.No;
+            }));
+            ApplicationHost.frmmain.Invoke(new MethodInvoker(() => Handler(ApplicationHost.frmmain, "pcbCancel_Click2")));
 
+            Assert.True(thread.Join(10000), "the dialog did not close");
+            Assert.Equal("s14699.1s202", text);
+            Assert.Same(ApplicationHost.frmmain, owner);
+            Assert.True(dialogShown);
+
+            // Without a version, the document offers nothing.
+            string version, url;
             File.WriteAllText("s13850", "<s13938><s13982>https://example.invalid/setup.exe</s13982></s13938>");
-
             Assert.False(SystemHelper.CheckForUpdate(out version, out url));
             Assert.Equal("", version);
         }
