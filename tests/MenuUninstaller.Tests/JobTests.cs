@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -288,6 +289,51 @@ namespace MenuUninstaller.Tests
             File.WriteAllText("s13850", "<s13938><s13982>https://example.invalid/setup.exe</s13982></s13938>");
             Assert.False(SystemHelper.CheckForUpdate(out version, out url));
             Assert.Equal("", version);
+        }
+
+        /// <summary>Raises a control's event, so that the handler the form wired runs.</summary>
+        private static void Raise(Control control, string method, EventArgs e)
+        {
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+        }
+
+        [Fact]
+        public void LinksOpenTheirAddresses()
+        {
+            string opened = Path.Combine(WorkFolder, "opened");
+            string program = Path.Combine(WorkFolder, "s12958");
+            File.WriteAllText(program, "#!/bin/sh\necho \"$@\" >> '" + opened + "'\n");
+            Process.Start("chmod", "+x '" + program + "'").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", WorkFolder + ":" + path);
+            try
+            {
+                frmMain dialog = new frmMain();
+                LinkLabel upgrade = Field<LinkLabel>(dialog, "lnkUpgrade");
+                LinkLabel review = Field<LinkLabel>(new frmRate(), "linkRate");
+                Action[] clicks =
+                {
+                    () => Raise(upgrade, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(upgrade.Links[0])),
+                    () => Raise(dialog.picIcon, "OnClick", EventArgs.Empty),
+                    () => Raise(review, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(review.Links[0])),
+                };
+                for (int i = 0; i < clicks.Length; i++)
+                {
+                    clicks[i]();
+                    Assert.True(WaitFor(() => File.Exists(opened) && File.ReadAllLines(opened).Length == i + 1), "link " + i + " opened nothing");
+                }
+
+                Assert.Equal(new[] { "s290", "http://www.vendor.example/download/program_setup.exe", Strings.frmRate_linkRate_LinkClicked_https___www_ghacks_net_ }, File.ReadAllLines(opened));
+
+                File.Delete(program);
+                string log = Log(9194);
+                clicks[0]();
+                Assert.Contains("OpenPath", Log(9194).Substring(log.Length));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
         }
 
         [Fact]
