@@ -190,8 +190,7 @@ namespace MenuUninstaller.Tests
             frmRate rate = ShowRate(out thread);
             rate.Invoke(new MethodInvoker(() => ClickStar(rate, 5)));
             rate.BeginInvoke(new MethodInvoker(() => Field<ComboBox>(rate, "cboReasons").SelectedIndex = 5));
-            Form input = null;
-            Assert.True(WaitFor(() => (input = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == Strings.frmRate_cboReasons_SelectedIndexChanged_InputBox_0)) != null && input.Visible));
+            Form input = WaitForForm(Strings.frmRate_cboReasons_SelectedIndexChanged_InputBox_0);
 
             input.Invoke(new MethodInvoker(() =>
             {
@@ -264,8 +263,7 @@ namespace MenuUninstaller.Tests
             Thread thread = new Thread(() => SystemHelper.controlUninstall("Foo App", "s9862"));
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            Form prompt = null;
-            Assert.True(WaitFor(() => (prompt = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "s98")) != null && prompt.Visible), "no upgrade question");
+            Form prompt = WaitForForm("s98");
             string text = null;
             bool dialogShown = false;
             Form owner = null;

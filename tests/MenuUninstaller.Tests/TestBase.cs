@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -82,6 +83,14 @@ namespace MenuUninstaller.Tests
                 Thread.Sleep(50);
             }
             return condition();
+        }
+
+        /// <summary>Waits until a window with the given caption shows, and returns it.</summary>
+        protected static Form WaitForForm(string caption)
+        {
+            Form form = null;
+            Assert.True(WaitFor(() => (form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == caption)) != null && form.Visible), "no window " + caption);
+            return form;
         }
 
         /// <summary>A Windows shell link (MS-SHLLINK) whose LinkInfo holds the target and whose
