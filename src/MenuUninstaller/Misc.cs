@@ -51,6 +51,7 @@ namespace MenuUninstaller
             // value is overwritten even when the user cancels, so callers must check the returned
             // result before using it.
             value = textBox.Text;
+            form.Dispose();
             return dialogResult;
         }
     }

@@ -374,7 +374,7 @@ namespace MenuUninstaller
             this.picCancel.SizeMode = PictureBoxSizeMode.CenterImage;
             this.picCancel.TabIndex = 0x11;
             this.picCancel.TabStop = false;
-            this.picCancel.Click += new EventHandler(this.picClose_Click);
+            this.picCancel.Click += new EventHandler(this.picCancel_Click);
             this.picCancel.MouseEnter += new EventHandler(this.picCancel_MouseEnter);
             this.picCancel.MouseLeave += new EventHandler(this.picCancel_MouseLeave);
             this.picSkip.BackColor = Color.Transparent;

@@ -181,6 +181,14 @@ namespace MenuUninstaller.Tests
             Assert.Equal(1, SystemHelper.StatusCode);
             Assert.Equal(Strings.frmRate_cboReasons_Items_1, SystemHelper.SessionToken);
             Assert.Equal(DialogResult.OK, SystemHelper.LastDialogResult);
+
+            // Cancel closes with OK as well, and keeps the reason.
+            SystemHelper.LastDialogResult = DialogResult.None;
+            rate = ShowRate(out thread);
+            rate.Invoke(new MethodInvoker(() => Raise(Field<PictureBox>(rate, "picCancel"), "OnClick", EventArgs.Empty)));
+            Assert.True(thread.Join(10000));
+            Assert.Equal(DialogResult.OK, SystemHelper.LastDialogResult);
+            Assert.Equal(1, SystemHelper.StatusCode);
         }
 
         [Fact]
