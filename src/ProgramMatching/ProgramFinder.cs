@@ -51,9 +51,10 @@ namespace ProgramMatching
                             {
                                 if (str3.ToLower() == str2.ToLower())
                                 {
-                                    // Each equal word in the entry counts, so an entry that
-                                    // repeats a token scores once for each repeat.
+                                    // Each typed word counts once, even where the entry
+                                    // repeats it.
                                     num++;
+                                    break;
                                 }
                             }
                         }
@@ -94,10 +95,9 @@ namespace ProgramMatching
                 {
                     Console.WriteLine("match:" + pair.Value + ".." + pair.Key);
 
-                    string[] strArray4 = dispname.Trim().Split(anyOf);
-                    // Keeps an entry only if its count equals the number of tokens in the typed
-                    // name. That token count includes empty tokens, so a double space raises the
-                    // number needed.
+                    string[] strArray4 = dispname.Trim().Split(anyOf, StringSplitOptions.RemoveEmptyEntries);
+                    // Keeps an entry only if its count equals the number of words in the typed
+                    // name. Empty tokens from adjacent separators are not counted.
                     if ((pair.Value == strArray4.Length) && !dictionary2.ContainsKey(pair.Key))
                     {
                         dictionary2.Add(pair.Key, new InstalledProgram(pair.Value, stringArray[pair.Key.Trim()]));

@@ -29,6 +29,8 @@ namespace MenuUninstaller.Tests
             Assert.Equal(new[] { @"C:\Tools\Foo Bar App\setup.exe" }, Matches("Foo-Bar.App", @"C:\Tools\Foo Bar App\setup.exe", @"C:\Tools\Foobar\setup.exe"));
             // An entry sharing only some of the words is dropped when there are others.
             Assert.Equal(new[] { "Foo Bar" }, Matches("Foo Bar", "Foo Baz", "Foo Bar"));
+            // Adjacent separators make no word.
+            Assert.Equal(new[] { "Foo Bar" }, Matches("Foo  Bar", "Foo Baz", "Foo Bar"));
             // A lone candidate sharing a single word is kept.
             Assert.Equal(new[] { "Foo Qux" }, Matches("Foo Bar", "Foo Qux"));
             Assert.Null(Matches("Foo Bar", "Baz Qux"));
