@@ -93,25 +93,28 @@ namespace InstalledProgramScanner
             RegistryKey Key = null;
             try
             {
-                // The same RegistryKey variable is reused for three different roots. Any root that
-                // cannot be opened leaves its subkey array null, and the helpers treat a null
-                // array as "no candidates".
+                // The same RegistryKey variable is reused for three different roots, each closed
+                // once its subkey names are read. Any root that cannot be opened leaves its subkey
+                // array null, and the helpers treat a null array as "no candidates".
                 Key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", false);
                 if (Key != null)
                 {
                     MachineSubKeys = Key.GetSubKeyNames();
+                    Key.Close();
                 }
 
                 Key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", false);
                 if (Key != null)
                 {
                     UserSubKeys = Key.GetSubKeyNames();
+                    Key.Close();
                 }
 
                 Key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Installer\UserData\S-1-5-18\Products", false);
                 if (Key != null)
                 {
                     Win32AppsSubKeys = Key.GetSubKeyNames();
+                    Key.Close();
                 }
 
 
@@ -134,16 +137,14 @@ namespace InstalledProgramScanner
                     
                     if (Win32AppsSubKeys != null && Win32AppsSubKeys.Length > 0)
                     {
-                        dictionary = BuildSingleMatch(pattern, Win32AppsSubKeys, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Installer\UserData\S-1-5-18\Products", RegistryScope._User, icon);
+                        dictionary = BuildSingleMatch(pattern, Win32AppsSubKeys, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Installer\UserData\S-1-5-18\Products", RegistryScope._Machine, icon);
                         if (dictionary != null && dictionary.Count > 0)
                             ret.Add(dictionary);
                     }
 
-                    // These strings are passed as registry value names. Candidates are kept only
-                    // when the value name is Publisher or InstallLocation, so these two names
-                    // never add a candidate themselves. With no such hits, SearchRegistryMatches
-                    // falls back to matching on UninstallString.
-                    String[] patterns = { "Inno Setup", "InstallShield" };
+                    // These strings are passed as registry value names. With no hits on them,
+                    // SearchRegistryMatches falls back to matching on UninstallString.
+                    String[] patterns = { "Publisher", "InstallLocation" };
                     dictionary = SearchRegistryMatches(patterns, pattern, SearchScope._Machine, MachineSubKeys, UserSubKeys, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", @"Software\Microsoft\Windows\CurrentVersion\Uninstall", icon);
                     if (dictionary != null && dictionary.Count > 0)
                         ret.Add(dictionary);
@@ -240,7 +241,11 @@ namespace InstalledProgramScanner
                             {
                                 Bitmap displayIconBMP = icon.ToBitmap();
                                 string id = key.GetValue("DisplayIcon").ToString();
-                                Bitmap file = Icon.ExtractAssociatedIcon(id).ToBitmap();
+                                Bitmap file;
+                                using (Icon displayIcon = Icon.ExtractAssociatedIcon(id))
+                                {
+                                    file = displayIcon.ToBitmap();
+                                }
                                 if (file != null)
                                 {
                                     // Any failure while extracting or comparing the icon is
@@ -251,7 +256,9 @@ namespace InstalledProgramScanner
                                     {
                                         matches = 100;
                                     }
+                                    file.Dispose();
                                 }
+                                displayIconBMP.Dispose();
                             }
                             catch { }
                         }
@@ -296,10 +303,10 @@ namespace InstalledProgramScanner
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Dictionary<string, InstalledPrograms.InstalledProgram> SearchRegistryMatches(string[] patterns, string publisher, SearchScope scope, string[] MachineSubKeys, string[] UserSubKeys, string regkey, string usrregkey, Icon icon)
         {
-            // scope chooses both the subkey list and the hive. The path that is opened is always
-            // usrregkey.
+            // scope chooses the subkey list, the hive and the path: usrregkey for the user,
+            // regkey for the machine.
             string[] keys = scope == SearchScope._User ? UserSubKeys : MachineSubKeys;
-            RegistryKey root = scope == SearchScope._User ? Registry.CurrentUser.OpenSubKey(usrregkey, false) : Registry.LocalMachine.OpenSubKey(usrregkey, false);
+            RegistryKey root = scope == SearchScope._User ? Registry.CurrentUser.OpenSubKey(usrregkey, false) : Registry.LocalMachine.OpenSubKey(regkey, false);
             Dictionary<string, InstalledPrograms.InstalledProgram> keysWithMatches = new Dictionary<string, InstalledPrograms.InstalledProgram>();
             Dictionary<string, InstalledPrograms.InstalledProgram> possibliKeys1 = new Dictionary<string, InstalledPrograms.InstalledProgram>();
             Dictionary<string, InstalledPrograms.InstalledProgram> possibliKeys = new Dictionary<string, InstalledPrograms.InstalledProgram>();
@@ -333,7 +340,10 @@ namespace InstalledProgramScanner
                                         {
                                             DisplayIconPath = root.OpenSubKey(k).GetValue("DisplayIcon").ToString();
                                             DisplayIconBMP = icon.ToBitmap();
-                                            file = Icon.ExtractAssociatedIcon(DisplayIconPath).ToBitmap();
+                                            using (Icon displayIcon = Icon.ExtractAssociatedIcon(DisplayIconPath))
+                                            {
+                                                file = displayIcon.ToBitmap();
+                                            }
 
                                             if (file != null)
                                             {
@@ -342,7 +352,9 @@ namespace InstalledProgramScanner
                                                 {
                                                     matches = 100;
                                                 }
+                                                file.Dispose();
                                             }
+                                            DisplayIconBMP.Dispose();
                                         }
                                         catch { }
                                     }
@@ -447,10 +459,9 @@ namespace InstalledProgramScanner
                         if (AppMgmt != null && AppMgmt.GetValueNames().Contains("GUID") && AppMgmt.GetValueNames().Contains("DisplayName"))
                         {
                             guid = AppMgmt.GetValue("GUID").ToString();
-                            // The duplicate check is made on the GUID, but the map is keyed by
-                            // DisplayName. A repeated DisplayName under a different GUID makes Add
-                            // throw.
-                            if (!list.ContainsKey(guid))
+                            // The map is keyed by DisplayName, so a repeated DisplayName under a
+                            // different GUID keeps the first entry.
+                            if (!list.ContainsKey(AppMgmt.GetValue("DisplayName").ToString()))
                             {
                                 list.Add(AppMgmt.GetValue("DisplayName").ToString(), AppMgmt);
                             }
@@ -554,11 +565,11 @@ namespace InstalledProgramScanner
                             // ParentKeyBranch does not exclude it.
                             if (!key.GetValueNames().Contains("SystemComponent")
                                     &&
-                                (!key.GetValueNames().Contains("ParentKeyName") || key.GetValue("ParentKeyName").ToString() != string.Empty)
+                                (!key.GetValueNames().Contains("ParentKeyName") || key.GetValue("ParentKeyName").ToString() == string.Empty)
                                     &&
-                                (!key.GetValueNames().Contains("ParentDisplayName") || key.GetValue("ParentDisplayName").ToString() != "")
+                                (!key.GetValueNames().Contains("ParentDisplayName") || key.GetValue("ParentDisplayName").ToString() == "")
                                     &&
-                                (!key.GetValueNames().Contains("ParentKeyBranch") || key.GetValue("ParentKeyBranch").ToString() != "")
+                                (!key.GetValueNames().Contains("ParentKeyBranch") || key.GetValue("ParentKeyBranch").ToString() == "")
                                     &&
                                 (!key.GetValueNames().Contains("ReleaseType") || key.GetValue("ReleaseType").ToString() != "Update")
                                     &&
@@ -571,11 +582,11 @@ namespace InstalledProgramScanner
                         else if (listAll == false)
                         {
                             if (
-                                    (!key.GetValueNames().Contains("ParentKeyName") || key.GetValue("ParentKeyName").ToString() != string.Empty)
+                                    (!key.GetValueNames().Contains("ParentKeyName") || key.GetValue("ParentKeyName").ToString() == string.Empty)
                                             &&
-                                    (!key.GetValueNames().Contains("ParentDisplayName") || key.GetValue("ParentDisplayName").ToString() != "")
+                                    (!key.GetValueNames().Contains("ParentDisplayName") || key.GetValue("ParentDisplayName").ToString() == "")
                                             &&
-                                    (!key.GetValueNames().Contains("ParentKeyBranch") || key.GetValue("ParentKeyBranch").ToString() != "")
+                                    (!key.GetValueNames().Contains("ParentKeyBranch") || key.GetValue("ParentKeyBranch").ToString() == "")
                                             &&
                                     (!key.GetValueNames().Contains("ReleaseType") || key.GetValue("ReleaseType").ToString() != "Update")
                                             &&
@@ -592,6 +603,11 @@ namespace InstalledProgramScanner
                                 list.Add(displayName, key);
                             }
                         }
+                    }
+                    // A key that was not listed is not kept open.
+                    if (key != null && !list.ContainsValue(key))
+                    {
+                        key.Close();
                     }
                 }
                 catch (Exception ex)
@@ -673,6 +689,9 @@ namespace InstalledProgramScanner
 
                 if (convertedClassNameKey != null)
                     convertedClassNameKey.Close();
+
+                if (commandNamekey != null)
+                    commandNamekey.Close();
             }
         }
 

@@ -103,5 +103,33 @@ namespace MenuUninstaller.Tests
             Assert.Contains("s12082dir of Brokens12088", written);
             Assert.Contains("s12006dir of Workss12012", written);
         }
+
+        [Fact]
+        public void ListingsLeaveOutChildEntriesAndKeepEveryNameOnce()
+        {
+            RegistryKey[] keys = new[] { "Plain", "Empty Parent", "Child" }.Select(name => AddEntry(name, null)).ToArray();
+            foreach (RegistryKey key in keys)
+            {
+                key.SetValue("UninstallString", "uninstall");
+            }
+            keys[1].SetValue("ParentKeyName", "");
+            keys[2].SetValue("ParentKeyName", "Plain");
+            // Hidden programs shown or not, a child entry is left out.
+            Assert.Equal(new[] { "Empty Parent", "Plain" }, InstalledAppScanner.CollectUninstallKeys(false, false).Keys.OrderBy(k => k));
+            Assert.Equal(new[] { "Empty Parent", "Plain" }, InstalledAppScanner.CollectUninstallKeys(false, true).Keys.OrderBy(k => k));
+
+            Registry.LocalMachine.DeleteSubKeyTree(InstalledAppScanner.AppManagementCachePath, false);
+            RegistryKey cache = Registry.LocalMachine.CreateSubKey(InstalledAppScanner.AppManagementCachePath);
+            foreach (string[] product in new[] { new[] { "1", "Foo" }, new[] { "2", "Foo" }, new[] { "3", "Bar" } })
+            {
+                RegistryKey data = cache.CreateSubKey(product[0] + @"\Data1");
+                data.SetValue("GUID", product[0]);
+                data.SetValue("DisplayName", product[1]);
+            }
+            string log = Log(9194);
+
+            Assert.Equal(new[] { "Bar", "Foo" }, InstalledAppScanner.GetInstallerProducts().Keys.OrderBy(k => k));
+            Assert.Equal(log, Log(9194));
+        }
     }
 }
