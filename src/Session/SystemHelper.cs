@@ -159,9 +159,9 @@ namespace Session {
         public static bool HasClassesRootKey() {
             RegistryKey products = Registry.ClassesRoot;
             // This only tests whether the key can be opened. The key is not kept open.
-            RegistryKey userAssist = products.OpenSubKey(LocalizedStrings.GetString(9626));
-
-            return userAssist != null;
+            using (RegistryKey userAssist = products.OpenSubKey(LocalizedStrings.GetString(9626))) {
+                return userAssist != null;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -256,15 +256,15 @@ namespace Session {
                     startIndexForParsedString = (link.TargetPath.IndexOf(LocalizedStrings.GetString(9772)) + 10);
                     parsedString = link.TargetPath.Substring(startIndexForParsedString, link.TargetPath.Length - startIndexForParsedString);
                     lastIndexForParsedString = parsedString.IndexOf(LocalizedStrings.GetString(9794));
-                } else if (link.IconLocation.Length > 0 && link.TargetPath.Contains(LocalizedStrings.GetString(9800))) {
+                } else if (link.IconLocation.Length > 0 && link.IconLocation.Contains(LocalizedStrings.GetString(9800))) {
                     startIndexForParsedString = (link.IconLocation.IndexOf(LocalizedStrings.GetString(9822)) + 10);
                     parsedString = link.IconLocation.Substring(startIndexForParsedString, link.IconLocation.Length - startIndexForParsedString);
                     lastIndexForParsedString = parsedString.IndexOf(LocalizedStrings.GetString(9844));
                 }
 
-                // If neither branch matched, lastIndexForParsedString is 0 and the result is
-                // empty. The check below then sends the lookup to the name-based search.
-                parsedString = parsedString.Substring(0, lastIndexForParsedString);
+                // If neither branch matched, or the end marker is missing, the result is empty. The
+                // check below then sends the lookup to the name-based search.
+                parsedString = parsedString.Substring(0, Math.Max(lastIndexForParsedString, 0));
 
                 if (parsedString.Contains(LocalizedStrings.GetString(9850)) && parsedString.Contains(LocalizedStrings.GetString(9856))) {
                     keys = InstalledAppScanner.FindUninstallKey(parsedString);
@@ -338,16 +338,16 @@ namespace Session {
                             startIndex = (link.TargetPath.IndexOf(LocalizedStrings.GetString(9954)) + 10);
                             value = link.TargetPath.Substring(startIndex, link.TargetPath.Length - startIndex);
                             lastIndex = value.IndexOf(LocalizedStrings.GetString(9976));
-                        } else if (link.IconLocation.Length > 0 && link.TargetPath.Contains(LocalizedStrings.GetString(9982))) {
+                        } else if (link.IconLocation.Length > 0 && link.IconLocation.Contains(LocalizedStrings.GetString(9982))) {
                             startIndex = (link.IconLocation.IndexOf(LocalizedStrings.GetString(10004)) + 10);
                             value = link.IconLocation.Substring(startIndex, link.IconLocation.Length - startIndex);
                             lastIndex = value.IndexOf(LocalizedStrings.GetString(10026));
                         }
 
-                        // If neither branch above matched, value is empty and lastIndex is 0, so
-                        // parsedString becomes empty. The length check at line 325 then keeps this
-                        // lookup from adding a key.
-                        ApplicationHost.parsedString = value.Substring(0, lastIndex);
+                        // If neither branch above matched, or the end marker is missing, parsedString
+                        // becomes empty. The length check below then keeps this lookup from adding
+                        // a key.
+                        ApplicationHost.parsedString = value.Substring(0, Math.Max(lastIndex, 0));
                         // Timer must already have been created before this method runs. Every
                         // timing step here stops, resets and restarts the same shared Stopwatch.
                         Timer.Stop();
@@ -541,13 +541,14 @@ namespace Session {
 
             System.Console.WriteLine(LocalizedStrings.GetString(11002));
 
-            Timer.Reset();
-            Timer.Start();
+            // This thread has a stopwatch of its own, since the shared Timer is still in use on
+            // the thread that started it.
+            Stopwatch ratingTimer = Stopwatch.StartNew();
 
             DataSet dsRating = DownloadFeedbackDataSet(programName);
 
-            Timer.Stop();
-            System.Console.WriteLine(LocalizedStrings.GetString(11064), Timer.Elapsed);
+            ratingTimer.Stop();
+            System.Console.WriteLine(LocalizedStrings.GetString(11064), ratingTimer.Elapsed);
 
             if (dsRating != null) {
                 // The response must carry at least two tables: table 0 is the rating summary and
@@ -698,8 +699,10 @@ namespace Session {
                     // Subkeys that cannot be opened or read are skipped silently, so the search
                     // keeps going when access is denied.
                     try {
-                        if (key.OpenSubKey(subKeyName).SubKeyCount > 0) {
-                            FindMatchingSubKeys(key.OpenSubKey(subKeyName), searchItems, list);
+                        using (RegistryKey subKey = key.OpenSubKey(subKeyName)) {
+                            if (subKey.SubKeyCount > 0) {
+                                FindMatchingSubKeys(subKey, searchItems, list);
+                            }
                         }
                     } catch {
                     }
@@ -737,7 +740,7 @@ namespace Session {
                             key.GetValue(LocalizedStrings.GetString(11546)).ToString().Trim();
 
                         String outputDataDirPath =
-                            key.GetValue(LocalizedStrings.GetString(11610)).ToString().Trim();
+                            key.GetValue(LocalizedStrings.GetString(11610), "").ToString().Trim();
 
                         sw.WriteLine(LocalizedStrings.GetString(11704));
                         sw.WriteLine(LocalizedStrings.GetString(11882) + 
@@ -819,11 +822,12 @@ namespace Session {
 
                 iChat.Start();
 
-                // Standard error is read to the end before the wait, and standard output only
-                // afterwards.
+                // Standard output is read on its own while standard error is read to the end, so
+                // neither pipe fills up and stalls the child.
+                var stdOutputReader = iChat.StandardOutput.ReadToEndAsync();
                 stdError = iChat.StandardError.ReadToEnd();
                 iChat.WaitForExit();
-                stdOutput = iChat.StandardOutput.ReadToEnd();
+                stdOutput = stdOutputReader.Result;
 
                 iChat.WaitForExit();
             } catch (System.ComponentModel.Win32Exception ex) {
@@ -1016,7 +1020,7 @@ namespace Session {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static DataSet DownloadFeedbackDataSet(String programName) {
             try {
-                String paramValuePair = LocalizedStrings.GetString(13608) + programName;
+                String paramValuePair = LocalizedStrings.GetString(13608) + Uri.EscapeDataString(programName);
                 String postData = LocalizedStrings.GetString(13638) + paramValuePair;
 
                 using (WebClient client = new WebClient()) {

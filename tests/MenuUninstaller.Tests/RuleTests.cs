@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using InstalledPrograms;
 using InstalledProgramScanner;
@@ -67,12 +69,16 @@ namespace MenuUninstaller.Tests
             Assert.Equal(new[] { "Other Name", "Baz-Tool Pro" }, found.Values.Select(p => p.GetRegistryKey().GetValue("DisplayName")));
         }
 
-        [Fact]
-        public void ShortcutTargetWithAProductCodeFindsItsEntry()
+        [Theory]
+        // Each holds controlUninstall's markers around one code, then GetShortcutUninstallers' around another.
+        [InlineData("/opt/s9932s9750/s9954abcde{s10124-s10130}s9976/s9772abcde{s9850-s9856}s9794/app.exe", "")]
+        [InlineData("", "/opt/s9982s9800/s10004abcd{s10124-s10130}s10026/s9822abcde{s9850-s9856}s9844/app.ico")]
+        public void ShortcutTargetOrIconWithAProductCodeFindsItsEntry(string target, string icon)
         {
             AddEntry("{s10124-s10130}", null).SetValue("ProductID", "12345");
+            AddEntry("{s9850-s9856}", null).SetValue("ProductID", "678");
             string link = Path.Combine(WorkFolder, "Unrelated.lnk");
-            WriteShellLink(link, "/opt/s9932/s9954abcde{s10124-s10130}s9976/app.exe", WorkFolder);
+            WriteShellLink(link, target, WorkFolder, icon);
             string shown = null;
 
             RunDialog(() => ApplicationHost.Main(new[] { link }), dialog =>
@@ -83,6 +89,7 @@ namespace MenuUninstaller.Tests
 
             Assert.Equal("{s10124-s10130}", ApplicationHost.parsedString);
             Assert.Equal("Remove {s10124-s10130}", shown);
+            Assert.Equal(new[] { "678" }, SystemHelper.GetShortcutUninstallers(link).Keys);
         }
 
         [Fact]
@@ -92,12 +99,16 @@ namespace MenuUninstaller.Tests
             string ran = Path.Combine(WorkFolder, "ran");
             RegistryKey noCommand = AddEntry("No Command", null);
             noCommand.SetValue("s11546", WriteFileCommand(skipped));
+            // The folder value is optional.
+            string ranWithoutFolder = Path.Combine(WorkFolder, "ran without folder");
+            RegistryKey noFolder = AddEntry("No Folder", WriteFileCommand(ranWithoutFolder));
+            noFolder.DeleteValue("s11610");
             string log = Log(11480);
 
-            SystemHelper.RunUninstallCommands(new List<RegistryKey> { noCommand, AddEntry("Broken", "/nonexistent/uninstall --quiet"), AddEntry("Works", WriteFileCommand(ran)) }, UninstallChoiceMode.Standard);
+            SystemHelper.RunUninstallCommands(new List<RegistryKey> { noCommand, AddEntry("Broken", "/nonexistent/uninstall --quiet"), AddEntry("Works", WriteFileCommand(ran)), noFolder }, UninstallChoiceMode.Standard);
 
             string written = Log(11480).Substring(log.Length);
-            Assert.True(WaitFor(() => File.Exists(ran)));
+            Assert.True(WaitFor(() => File.Exists(ran) && File.Exists(ranWithoutFolder)));
             Assert.False(File.Exists(skipped));
             Assert.DoesNotContain("dir of No Command", written);
             Assert.Contains("s12082dir of Brokens12088", written);
@@ -130,6 +141,24 @@ namespace MenuUninstaller.Tests
 
             Assert.Equal(new[] { "Bar", "Foo" }, InstalledAppScanner.GetInstallerProducts().Keys.OrderBy(k => k));
             Assert.Equal(log, Log(9194));
+        }
+
+        [Fact]
+        public void RunCommandLineReadsALargeOutputAndItsErrors()
+        {
+            string program = Path.Combine(WorkFolder, "s12738");
+            File.WriteAllText(program, "#!/bin/sh\nhead -c 200000 /dev/zero | tr '\\0' x\necho failed >&2\n");
+            Process.Start("chmod", "+x '" + program + "'").WaitForExit();
+            string output = null;
+            string error = null;
+
+            Thread thread = new Thread(() => SystemHelper.RunCommandLine("tool", null, ref output, ref error));
+            thread.IsBackground = true;
+            thread.Start();
+
+            Assert.True(thread.Join(10000), "the command line hung");
+            Assert.Equal(200000, output.Length);
+            Assert.Equal("failed\n", error);
         }
     }
 }

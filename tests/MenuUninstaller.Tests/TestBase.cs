@@ -94,15 +94,15 @@ namespace MenuUninstaller.Tests
         }
 
         /// <summary>A Windows shell link (MS-SHLLINK) whose LinkInfo holds the target and whose
-        /// string data holds the working directory.</summary>
-        protected static void WriteShellLink(string path, string target, string workingDirectory)
+        /// string data holds the working directory and the icon location.</summary>
+        protected static void WriteShellLink(string path, string target, string workingDirectory, string iconLocation = "")
         {
             byte[] basePath = Encoding.Default.GetBytes(target + "\0");
             using (BinaryWriter w = new BinaryWriter(File.Create(path)))
             {
                 w.Write(0x4C);
                 w.Write(new Guid("00021401-0000-0000-C000-000000000046").ToByteArray());
-                w.Write(0x2 | 0x10 | 0x80);
+                w.Write(0x2 | 0x10 | 0x40 | 0x80);
                 w.Write(new byte[76 - 24]);
                 w.Write(0x1C + 17 + basePath.Length + 1);
                 w.Write(0x1C);
@@ -116,6 +116,8 @@ namespace MenuUninstaller.Tests
                 w.Write((byte)0);
                 w.Write((ushort)workingDirectory.Length);
                 w.Write(Encoding.Unicode.GetBytes(workingDirectory));
+                w.Write((ushort)iconLocation.Length);
+                w.Write(Encoding.Unicode.GetBytes(iconLocation));
                 w.Write(0);
             }
         }
