@@ -993,13 +993,14 @@ namespace Session {
                 string size1 = (size.Length > 0 ? size : LocalizedStrings.GetString(13156));
 
                 // The same field string is appended to the URL and also sent as the request body.
+                // The texts are escaped, so that a name such as "A & B" stays one field.
                 string content = LocalizedStrings.GetString(13162) + GetMacAddress() +
-                                 LocalizedStrings.GetString(13188) + programName +
-                                 LocalizedStrings.GetString(13220) + publisher +
-                                 LocalizedStrings.GetString(13246) + version +
+                                 LocalizedStrings.GetString(13188) + Uri.EscapeDataString(programName) +
+                                 LocalizedStrings.GetString(13220) + Uri.EscapeDataString(publisher) +
+                                 LocalizedStrings.GetString(13246) + Uri.EscapeDataString(version) +
                                  LocalizedStrings.GetString(13268) + ErrorCode +
                                  LocalizedStrings.GetString(13298) + StatusCode +
-                                 LocalizedStrings.GetString(13328) + SessionToken +
+                                 LocalizedStrings.GetString(13328) + Uri.EscapeDataString(SessionToken) +
                                  LocalizedStrings.GetString(13356) + firstSeen1 +
                                  LocalizedStrings.GetString(13386) + size1;
 

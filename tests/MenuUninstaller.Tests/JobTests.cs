@@ -258,7 +258,7 @@ namespace MenuUninstaller.Tests
             SystemHelper.SendUninstallReport("Foo App", "Foo Inc", "1.2", installDate, size);
 
             string sent = File.ReadAllText(Directory.GetFiles(WorkFolder, "s13420*").Single());
-            Assert.Equal("s13162" + SystemHelper.GetMacAddress() + "s13188Foo Apps13220Foo Incs132461.2s132682s132981s13328slow" + tail, sent);
+            Assert.Equal("s13162" + SystemHelper.GetMacAddress() + "s13188Foo%20Apps13220Foo%20Incs132461.2s132682s132981s13328slow" + tail, sent);
         }
 
         [Fact]
