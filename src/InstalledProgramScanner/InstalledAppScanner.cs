@@ -446,7 +446,7 @@ namespace InstalledProgramScanner
             RegistryKey AppMgmtKey;
             string[] AppMgmtKeys;
             RegistryKey AppMgmt;
-            string guid;
+            string displayName;
             try
             {
                 AppMgmtKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Management\YUCache", false);
@@ -458,12 +458,12 @@ namespace InstalledProgramScanner
                         AppMgmt = AppMgmtKey.OpenSubKey(Guid + @"\Data1");
                         if (AppMgmt != null && AppMgmt.GetValueNames().Contains("GUID") && AppMgmt.GetValueNames().Contains("DisplayName"))
                         {
-                            guid = AppMgmt.GetValue("GUID").ToString();
+                            displayName = AppMgmt.GetValue("DisplayName").ToString();
                             // The map is keyed by DisplayName, so a repeated DisplayName under a
                             // different GUID keeps the first entry.
-                            if (!list.ContainsKey(AppMgmt.GetValue("DisplayName").ToString()))
+                            if (!list.ContainsKey(displayName))
                             {
-                                list.Add(AppMgmt.GetValue("DisplayName").ToString(), AppMgmt);
+                                list.Add(displayName, AppMgmt);
                             }
                         }
                     }
