@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -307,9 +306,7 @@ namespace MenuUninstaller.Tests
         public void LinksOpenTheirAddresses()
         {
             string opened = Path.Combine(WorkFolder, "opened");
-            string program = Path.Combine(WorkFolder, "s12958");
-            File.WriteAllText(program, "#!/bin/sh\necho \"$@\" >> '" + opened + "'\n");
-            Process.Start("chmod", "+x '" + program + "'").WaitForExit();
+            string program = WriteProgram("s12958", "echo \"$@\" >> '" + opened + "'\n");
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", WorkFolder + ":" + path);
             try

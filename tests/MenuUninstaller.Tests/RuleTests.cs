@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -146,9 +145,7 @@ namespace MenuUninstaller.Tests
         [Fact]
         public void RunCommandLineReadsALargeOutputAndItsErrors()
         {
-            string program = Path.Combine(WorkFolder, "s12738");
-            File.WriteAllText(program, "#!/bin/sh\nhead -c 200000 /dev/zero | tr '\\0' x\necho failed >&2\n");
-            Process.Start("chmod", "+x '" + program + "'").WaitForExit();
+            WriteProgram("s12738", "head -c 200000 /dev/zero | tr '\\0' x\necho failed >&2\n");
             string output = null;
             string error = null;
 

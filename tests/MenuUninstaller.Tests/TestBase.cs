@@ -76,6 +76,15 @@ namespace MenuUninstaller.Tests
             return "/bin/sh -c \"echo ran > '" + path + "'\"";
         }
 
+        /// <summary>Writes an executable shell script into the working folder, and returns its path.</summary>
+        protected string WriteProgram(string name, string script)
+        {
+            string program = Path.Combine(WorkFolder, name);
+            File.WriteAllText(program, "#!/bin/sh\n" + script);
+            Process.Start("chmod", "+x '" + program + "'").WaitForExit();
+            return program;
+        }
+
         protected static bool WaitFor(Func<bool> condition)
         {
             for (int i = 0; i < 200 && !condition(); i++)
