@@ -214,9 +214,9 @@ namespace InstalledProgramScanner
             // Array.Sort reorders the caller's array in place. The same arrays are passed on to
             // later searches in that sorted order.
             Array.Sort(MachineSubKeys);
-            NLgQTp9qFQRkIhbk55.BgrEy8VdVLHSPPBx4V searcher = new NLgQTp9qFQRkIhbk55.BgrEy8VdVLHSPPBx4V();
+            SubKeyNameComparer comparer = new SubKeyNameComparer();
             int matches = 0;
-            int c = Array.BinarySearch(MachineSubKeys, pattern, searcher);
+            int c = Array.BinarySearch(MachineSubKeys, pattern, comparer);
             // BinarySearch yields at most one index, so the result never holds more than one
             // program.
             if (c >= 0)

@@ -1,4 +1,4 @@
-namespace NLgQTp9qFQRkIhbk55
+namespace InstalledProgramScanner
 {
     using System;
     using System.Collections.Generic;
@@ -7,7 +7,7 @@ namespace NLgQTp9qFQRkIhbk55
     /// Compares two subkey names ignoring case, in the culture order that Array.Sort uses, so a
     /// binary search over the sorted names finds "foo app" for "Foo App".
     /// </summary>
-    internal class BgrEy8VdVLHSPPBx4V : IComparer<string>
+    internal class SubKeyNameComparer : IComparer<string>
     {
         public int Compare(string x, string y)
         {
