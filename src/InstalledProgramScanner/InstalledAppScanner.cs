@@ -619,25 +619,25 @@ namespace InstalledProgramScanner
         }
 
         /// <summary>
-        /// Maps each candidate dictionary to the highest GetId() among its entries. An empty
+        /// Maps each candidate dictionary to the highest GetScore() among its entries. An empty
         /// dictionary scores 0, and an empty list returns null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Dictionary<Dictionary<string, InstalledPrograms.InstalledProgram>, int> RankByBestScore(List<Dictionary<string, InstalledPrograms.InstalledProgram>> ret)
         {
-            int possibli = 0;
+            int bestScore = 0;
             Dictionary<Dictionary<string, InstalledPrograms.InstalledProgram>, int> dict = new Dictionary<Dictionary<string, InstalledPrograms.InstalledProgram>, int>();
             foreach (Dictionary<string, InstalledPrograms.InstalledProgram> p in ret)
             {
-                possibli = 0;
+                bestScore = 0;
                 foreach (KeyValuePair<string, InstalledPrograms.InstalledProgram> entry in p)
                 {
-                    if (entry.Value.GetId() > possibli)
+                    if (entry.Value.GetScore() > bestScore)
                     {
-                        possibli = entry.Value.GetId();
+                        bestScore = entry.Value.GetScore();
                     }
                 }
-                dict.Add(p, possibli);
+                dict.Add(p, bestScore);
             }
             if (dict.Count > 0)
                 return dict;

@@ -8,18 +8,18 @@ namespace InstalledPrograms
     internal class InstalledProgram
     {
 
-        int id;
+        int score;
 
         RegistryKey registryKey;
 
-        public int GetId()
+        public int GetScore()
         {
-            return this.id;
+            return this.score;
         }
 
-        public void SetId(int value)
+        public void SetScore(int value)
         {
-            this.id = value;
+            this.score = value;
         }
 
         public Icon ProgramIcon;
@@ -35,12 +35,12 @@ namespace InstalledPrograms
         }
 
         /// <summary>
-        /// The first argument is stored as the id, so the id of a matched program holds its
-        /// shared-word count from ProgramFinder, not a position or index.
+        /// The score of a matched program is its shared-word count from ProgramFinder, plus any
+        /// icon bonus.
         /// </summary>
         public InstalledProgram(int score, RegistryKey key)
         {
-            SetId(score);
+            SetScore(score);
             SetRegistryKey(key);
         }
     }
