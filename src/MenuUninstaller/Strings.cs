@@ -5,7 +5,7 @@ namespace MenuUninstaller
     /// </summary>
     internal static class Strings
     {
-        // The uninstall reasons, in the order frmRate stores as StatusCode; entry 5 asks for a comment.
+        // The uninstall reasons, in the order frmRate stores as ReasonIndex; entry 5 asks for a comment.
         internal const string frmRate_cboReasons_Items_0 = "The program does not work as expected";
         internal const string frmRate_cboReasons_Items_1 = "I found a better program";
         internal const string frmRate_cboReasons_Items_2 = "The program is too slow";

@@ -68,7 +68,7 @@ namespace MenuUninstaller
         /// <summary>Fills the reasons list.</summary>
         private void PopulateReasons()
         {
-            // Item order matters: picOK_Click stores the index as StatusCode, and index 5 is the
+            // Item order matters: picOK_Click stores the index as ReasonIndex, and index 5 is the
             // free-comment entry.
             this.cboReasons.Items.Insert(0, Strings.frmRate_cboReasons_Items_0);
             this.cboReasons.Items.Insert(1, Strings.frmRate_cboReasons_Items_1);
@@ -108,16 +108,16 @@ namespace MenuUninstaller
         private void picOK_Click(object sender, EventArgs e)
         {
             this.errorProvider1.Clear();
-            // SelectedIndex is -1 when no reason is chosen, which fails the StatusCode check
+            // SelectedIndex is -1 when no reason is chosen, which fails the ReasonIndex check
             // below.
-            SystemHelper.StatusCode = this.cboReasons.SelectedIndex;
-            SystemHelper.SessionToken = (this.cboReasons.SelectedIndex == 5) ? this.m_Comment : this.cboReasons.Text;
-            // ErrorCode holds the zero-based star rating, 0 to 4, set in
+            SystemHelper.ReasonIndex = this.cboReasons.SelectedIndex;
+            SystemHelper.ReasonText = (this.cboReasons.SelectedIndex == 5) ? this.m_Comment : this.cboReasons.Text;
+            // RatingIndex holds the zero-based star rating, 0 to 4, set in
             // rating1_CurrentRatingChanged. A negative value shows the rating error instead of
             // closing.
-            if (SystemHelper.ErrorCode >= 0)
+            if (SystemHelper.RatingIndex >= 0)
             {
-                if (SystemHelper.StatusCode >= 0)
+                if (SystemHelper.ReasonIndex >= 0)
                 {
                     SystemHelper.LastDialogResult = DialogResult.OK;
                     base.Close();
@@ -142,7 +142,7 @@ namespace MenuUninstaller
         private void picCancel_Click(object sender, EventArgs e)
         {
             // Cancel, Skip and OK all report OK, so the result alone cannot tell them apart.
-            // StatusCode and SessionToken are changed only by OK.
+            // ReasonIndex and ReasonText are changed only by OK.
             SystemHelper.LastDialogResult = DialogResult.OK;
             base.Close();
         }
@@ -153,33 +153,33 @@ namespace MenuUninstaller
         private void rating1_CurrentRatingChanged(object sender, EventArgs e)
         {
             this.errorProvider1.Clear();
-            // Maps stars 1 to 5 onto ErrorCode 0 to 4. For example, 3 stars gives ErrorCode 2 and
-            // shows the third label item. Any other rating leaves ErrorCode as it was.
+            // Maps stars 1 to 5 onto RatingIndex 0 to 4. For example, 3 stars gives RatingIndex 2 and
+            // shows the third label item. Any other rating leaves RatingIndex as it was.
             switch (this.Rating1.CurrentRating)
             {
                 case 1:
-                    SystemHelper.ErrorCode = 0;
+                    SystemHelper.RatingIndex = 0;
                     break;
 
                 case 2:
-                    SystemHelper.ErrorCode = 1;
+                    SystemHelper.RatingIndex = 1;
                     break;
 
                 case 3:
-                    SystemHelper.ErrorCode = 2;
+                    SystemHelper.RatingIndex = 2;
                     break;
 
                 case 4:
-                    SystemHelper.ErrorCode = 3;
+                    SystemHelper.RatingIndex = 3;
                     break;
 
                 case 5:
-                    SystemHelper.ErrorCode = 4;
+                    SystemHelper.RatingIndex = 4;
                     break;
             }
-            // This indexes the five LabelTextItems, so ErrorCode must already be between 0 and 4
+            // This indexes the five LabelTextItems, so RatingIndex must already be between 0 and 4
             // here.
-            this.Rating1.LabelText = this.Rating1.LabelTextItems[SystemHelper.ErrorCode];
+            this.Rating1.LabelText = this.Rating1.LabelTextItems[SystemHelper.RatingIndex];
         }
 
         /// <summary>Handles the MouseDown event of the Form control.</summary>

@@ -39,9 +39,9 @@ namespace Session {
         public static bool IsInitialized = false;
         public static OperationMode Mode;
         public static DialogResult LastDialogResult;
-        public static int ErrorCode = -1;
-        public static int StatusCode = -1;
-        public static String SessionToken = String.Empty;
+        public static int RatingIndex = -1;
+        public static int ReasonIndex = -1;
+        public static String ReasonText = String.Empty;
         public static Stopwatch Timer;
         public static bool IsOnline = false;
 
@@ -998,9 +998,9 @@ namespace Session {
                                  LocalizedStrings.GetString(13188) + Uri.EscapeDataString(programName) +
                                  LocalizedStrings.GetString(13220) + Uri.EscapeDataString(publisher) +
                                  LocalizedStrings.GetString(13246) + Uri.EscapeDataString(version) +
-                                 LocalizedStrings.GetString(13268) + ErrorCode +
-                                 LocalizedStrings.GetString(13298) + StatusCode +
-                                 LocalizedStrings.GetString(13328) + Uri.EscapeDataString(SessionToken) +
+                                 LocalizedStrings.GetString(13268) + RatingIndex +
+                                 LocalizedStrings.GetString(13298) + ReasonIndex +
+                                 LocalizedStrings.GetString(13328) + Uri.EscapeDataString(ReasonText) +
                                  LocalizedStrings.GetString(13356) + firstSeen1 +
                                  LocalizedStrings.GetString(13386) + size1;
 

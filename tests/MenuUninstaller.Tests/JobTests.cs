@@ -173,12 +173,12 @@ namespace MenuUninstaller.Tests
 
             Assert.True(thread.Join(10000));
             Assert.Equal(3, stars.CurrentRating);
-            Assert.Equal(2, SystemHelper.ErrorCode);
+            Assert.Equal(2, SystemHelper.RatingIndex);
             Assert.Equal("Average", caption);
             Assert.Equal(Strings.frmRate_picOK_Click_RateResultError, error);
             Assert.True(open);
-            Assert.Equal(1, SystemHelper.StatusCode);
-            Assert.Equal(Strings.frmRate_cboReasons_Items_1, SystemHelper.SessionToken);
+            Assert.Equal(1, SystemHelper.ReasonIndex);
+            Assert.Equal(Strings.frmRate_cboReasons_Items_1, SystemHelper.ReasonText);
             Assert.Equal(DialogResult.OK, SystemHelper.LastDialogResult);
 
             // Cancel closes with OK as well, and keeps the reason.
@@ -187,7 +187,7 @@ namespace MenuUninstaller.Tests
             rate.Invoke(new MethodInvoker(() => Raise(Field<PictureBox>(rate, "picCancel"), "OnClick", EventArgs.Empty)));
             Assert.True(thread.Join(10000));
             Assert.Equal(DialogResult.OK, SystemHelper.LastDialogResult);
-            Assert.Equal(1, SystemHelper.StatusCode);
+            Assert.Equal(1, SystemHelper.ReasonIndex);
         }
 
         [Fact]
@@ -209,9 +209,9 @@ namespace MenuUninstaller.Tests
             rate.Invoke(new MethodInvoker(() => Handler(rate, "picOK_Click_1")));
 
             Assert.True(thread.Join(10000));
-            Assert.Equal(4, SystemHelper.ErrorCode);
-            Assert.Equal(5, SystemHelper.StatusCode);
-            Assert.Equal("too many ads", SystemHelper.SessionToken);
+            Assert.Equal(4, SystemHelper.RatingIndex);
+            Assert.Equal(5, SystemHelper.ReasonIndex);
+            Assert.Equal("too many ads", SystemHelper.ReasonText);
         }
 
         [Fact]
@@ -250,9 +250,9 @@ namespace MenuUninstaller.Tests
         [InlineData("", "", "s13356" + "s13136" + "s13386" + "s13156")]
         public void UninstallReportCarriesTheEntrysFields(string installDate, string size, string tail)
         {
-            SystemHelper.ErrorCode = 2;
-            SystemHelper.StatusCode = 1;
-            SystemHelper.SessionToken = "slow";
+            SystemHelper.RatingIndex = 2;
+            SystemHelper.ReasonIndex = 1;
+            SystemHelper.ReasonText = "slow";
 
             SystemHelper.SendUninstallReport("Foo App", "Foo Inc", "1.2", installDate, size);
 

@@ -32,9 +32,9 @@ namespace MenuUninstaller.Tests
             Directory.CreateDirectory(WorkFolder);
             Environment.CurrentDirectory = WorkFolder;
             SystemHelper.Timer = new Stopwatch();
-            SystemHelper.ErrorCode = -1;
-            SystemHelper.StatusCode = -1;
-            SystemHelper.SessionToken = string.Empty;
+            SystemHelper.RatingIndex = -1;
+            SystemHelper.ReasonIndex = -1;
+            SystemHelper.ReasonText = string.Empty;
             SystemHelper.IsOnline = false;
             SystemHelper.LastDialogResult = DialogResult.None;
             ApplicationHost.frmmain = null;
