@@ -12,48 +12,44 @@ namespace ProgramMatching
     /// </summary>
     internal class ProgramFinder
     {
-
-
-        private static Func<KeyValuePair<string, int>, int> valueSelector;
-
         /// <summary>Finds the installed programs whose names share words with the display name.</summary>
-        /// <param name="dispname">The dispname.</param>
+        /// <param name="displayName">The typed display name.</param>
         /// <returns>Dictionary&lt;System.String, InstalledPrograms.InstalledProgram&gt;, or null when nothing matches.</returns>
-        public static Dictionary<string, InstalledProgram> FindMatches(string dispname, Dictionary<string, Microsoft.Win32.RegistryKey> stringArray, string DisplayVersion)
+        public static Dictionary<string, InstalledProgram> FindMatches(string displayName, Dictionary<string, Microsoft.Win32.RegistryKey> uninstallKeys, string registryPath)
         {
-            Dictionary<string, int> dictionary = new Dictionary<string, int>();
+            Dictionary<string, int> sharedWordCounts = new Dictionary<string, int>();
 
             // Space, hyphen, dot and backslash all split words, so "Foo-Bar.exe" yields "Foo",
             // "Bar" and "exe".
-            char[] anyOf = new char[] { ' ', '-', '.', '\\' };
+            char[] separators = new char[] { ' ', '-', '.', '\\' };
             // A blank or whitespace-only name skips both passes and falls through to the null
             // return.
-            if (dispname.Trim().Length > 0)
+            if (displayName.Trim().Length > 0)
             {
-                foreach (string str in stringArray.Keys)
+                foreach (string entryName in uninstallKeys.Keys)
                 {
 
-                    Console.WriteLine("trying to match {0}", str);
-                    string[] strArray2 = dispname.Trim().Split(anyOf);
-                    int num = 0;
+                    Console.WriteLine("trying to match {0}", entryName);
+                    string[] typedWords = displayName.Trim().Split(separators);
+                    int sharedWords = 0;
 
 
-                    foreach (string str2 in strArray2)
+                    foreach (string typedWord in typedWords)
                     {
                         // The substring test filters out most tokens cheaply. The exact,
                         // case-insensitive word comparison below decides the count. Empty tokens
                         // from adjacent separators are skipped.
-                        if ((str2.Trim().Length > 0) && str.ToLower().Contains(str2.ToLower()))
+                        if ((typedWord.Trim().Length > 0) && entryName.ToLower().Contains(typedWord.ToLower()))
                         {
-                            string[] strArray3 = str.Split(anyOf);
+                            string[] entryWords = entryName.Split(separators);
 
-                            foreach (string str3 in strArray3)
+                            foreach (string entryWord in entryWords)
                             {
-                                if (str3.ToLower() == str2.ToLower())
+                                if (entryWord.ToLower() == typedWord.ToLower())
                                 {
                                     // Each typed word counts once, even where the entry
                                     // repeats it.
-                                    num++;
+                                    sharedWords++;
                                     break;
                                 }
                             }
@@ -64,13 +60,13 @@ namespace ProgramMatching
 
                     // Only entries sharing at least one word go on to the second pass. The
                     // ContainsKey checks keep the first count seen for a name.
-                    if (!dictionary.ContainsKey(str) && (num > 0))
+                    if (!sharedWordCounts.ContainsKey(entryName) && (sharedWords > 0))
                     {
-                        foreach (string str4 in strArray2)
+                        foreach (string typedWord in typedWords)
                         {
-                            if (!dictionary.ContainsKey(str))
+                            if (!sharedWordCounts.ContainsKey(entryName))
                             {
-                                dictionary.Add(str, num);
+                                sharedWordCounts.Add(entryName, sharedWords);
                             }
                         }
                     }
@@ -80,40 +76,31 @@ namespace ProgramMatching
                 Console.WriteLine("match algorithm 1st pass complete.");
 
 
-                Dictionary<string, int> source = dictionary;
-                Func<KeyValuePair<string, int>, int> keySelector;
-                Dictionary<string, InstalledProgram> dictionary2 = new Dictionary<string, InstalledProgram>();
+                Dictionary<string, InstalledProgram> matches = new Dictionary<string, InstalledProgram>();
 
-                // The selector delegate is built once and reused on later calls.
-                if (valueSelector == null)
-                {
-                    valueSelector = SelectValue;
-                }
-
-                keySelector = valueSelector;
-                foreach (KeyValuePair<string, int> pair in source.OrderByDescending(keySelector))
+                foreach (KeyValuePair<string, int> pair in sharedWordCounts.OrderByDescending(entry => entry.Value))
                 {
                     Console.WriteLine("match:" + pair.Value + ".." + pair.Key);
 
-                    string[] strArray4 = dispname.Trim().Split(anyOf, StringSplitOptions.RemoveEmptyEntries);
+                    string[] nonEmptyWords = displayName.Trim().Split(separators, StringSplitOptions.RemoveEmptyEntries);
                     // Keeps an entry only if its count equals the number of words in the typed
                     // name. Empty tokens from adjacent separators are not counted.
-                    if ((pair.Value == strArray4.Length) && !dictionary2.ContainsKey(pair.Key))
+                    if ((pair.Value == nonEmptyWords.Length) && !matches.ContainsKey(pair.Key))
                     {
-                        dictionary2.Add(pair.Key, new InstalledProgram(pair.Value, stringArray[pair.Key.Trim()]));
+                        matches.Add(pair.Key, new InstalledProgram(pair.Value, uninstallKeys[pair.Key.Trim()]));
                     }
-                    else if (pair.Value == 1 && source.Count() < 2)
+                    else if (pair.Value == 1 && sharedWordCounts.Count < 2)
                     {
-                        dictionary2.Add(pair.Key, new InstalledProgram(pair.Value, stringArray[pair.Key.Trim()]));
+                        matches.Add(pair.Key, new InstalledProgram(pair.Value, uninstallKeys[pair.Key.Trim()]));
                     }
                 }
 
                 Console.WriteLine("match algorithm 2nd pass complete.");
 
 
-                if (dictionary2.Count > 0)
+                if (matches.Count > 0)
                 {
-                    return dictionary2;
+                    return matches;
                 }
                 Console.WriteLine("no matches.");
 
@@ -121,15 +108,6 @@ namespace ProgramMatching
 
 
             return null;
-        }
-
-
-        /// <summary>Selects the match count of an entry.</summary>
-        /// <param name="entry">The entry.</param>
-        /// <returns>The <see cref="int"/>.</returns>
-        private static int SelectValue(KeyValuePair<string, int> entry)
-        {
-            return entry.Value;
         }
     }
 }
