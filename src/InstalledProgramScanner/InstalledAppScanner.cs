@@ -31,15 +31,15 @@ namespace InstalledProgramScanner
         #region "Methods"
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static Dictionary<string, RegistryKey> FindUninstallKey(string NewMenuOptio)
+        public static Dictionary<string, RegistryKey> FindUninstallKey(string productCode)
         {
             try
             {
-                if (NewMenuOptio.Length > 0)
+                if (productCode.Length > 0)
                 {
                     Dictionary<string, RegistryKey> dictionary = new Dictionary<string, RegistryKey>();
-                    RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + NewMenuOptio, false);
-                    RegistryKey key2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall\" + NewMenuOptio, false);
+                    RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + productCode, false);
+                    RegistryKey key2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall\" + productCode, false);
                     if (key != null)
                     {
                         // The native Uninstall key is tried before the Wow6432Node key, so when
@@ -66,7 +66,7 @@ namespace InstalledProgramScanner
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static object FindInstalledProgram(string pattern, string publisher, string location)
+        public static object FindInstalledProgram(string pattern, string workingDirectory, string location)
         {
             // The icon stays null unless location looks like a path, that is, contains a
             // backslash, and extraction succeeds. Every later icon comparison is skipped when it
@@ -144,18 +144,18 @@ namespace InstalledProgramScanner
 
                     // These strings are passed as registry value names. With no hits on them,
                     // SearchRegistryMatches falls back to matching on UninstallString.
-                    String[] patterns = { "Publisher", "InstallLocation" };
-                    dictionary = SearchRegistryMatches(patterns, pattern, SearchScope._Machine, MachineSubKeys, UserSubKeys, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", @"Software\Microsoft\Windows\CurrentVersion\Uninstall", icon);
+                    String[] valueNames = { "Publisher", "InstallLocation" };
+                    dictionary = SearchRegistryMatches(valueNames, pattern, SearchScope._Machine, MachineSubKeys, UserSubKeys, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", @"Software\Microsoft\Windows\CurrentVersion\Uninstall", icon);
                     if (dictionary != null && dictionary.Count > 0)
                         ret.Add(dictionary);
 
-                    dictionary = SearchRegistryMatches(patterns, pattern, SearchScope._User, MachineSubKeys, UserSubKeys, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", @"Software\Microsoft\Windows\CurrentVersion\Uninstall", icon);
+                    dictionary = SearchRegistryMatches(valueNames, pattern, SearchScope._User, MachineSubKeys, UserSubKeys, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall", @"Software\Microsoft\Windows\CurrentVersion\Uninstall", icon);
                     if (dictionary != null && dictionary.Count > 0)
                         ret.Add(dictionary);
 
                     if (Win32AppsSubKeys != null && Win32AppsSubKeys.Length > 0)
                     {
-                        dictionary = SearchRegistryMatches(patterns, pattern, SearchScope._Machine, Win32AppsSubKeys, UserSubKeys,
+                        dictionary = SearchRegistryMatches(valueNames, pattern, SearchScope._Machine, Win32AppsSubKeys, UserSubKeys,
                             @"SOFTWARE\Microsoft\Windows\CurrentVersion\Installer\UserData\S-1-5-18\Products", @"Software\Microsoft\Windows\CurrentVersion\Uninstall", icon);
                         if (dictionary != null && dictionary.Count > 0)
                             ret.Add(dictionary);
@@ -203,31 +203,31 @@ namespace InstalledProgramScanner
         /// scores 3 + 100 = 103.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static Dictionary<string, InstalledPrograms.InstalledProgram> BuildSingleMatch(string pattern, string[] MachineSubKeys, string regkey, RegistryScope scope, Icon icon)
+        public static Dictionary<string, InstalledPrograms.InstalledProgram> BuildSingleMatch(string pattern, string[] subKeys, string regkey, RegistryScope scope, Icon icon)
         {
             Dictionary<string, InstalledPrograms.InstalledProgram> dict = new Dictionary<string, InstalledPrograms.InstalledProgram>();
-            if (MachineSubKeys == null)
+            if (subKeys == null)
             {
                 return dict;
             }
             RegistryKey key = null;
             // Array.Sort reorders the caller's array in place. The same arrays are passed on to
             // later searches in that sorted order.
-            Array.Sort(MachineSubKeys);
+            Array.Sort(subKeys);
             SubKeyNameComparer comparer = new SubKeyNameComparer();
             int matches = 0;
-            int c = Array.BinarySearch(MachineSubKeys, pattern, comparer);
+            int c = Array.BinarySearch(subKeys, pattern, comparer);
             // BinarySearch yields at most one index, so the result never holds more than one
             // program.
             if (c >= 0)
             {
                 if (scope == RegistryScope._Machine)
                 {
-                    key = Registry.LocalMachine.OpenSubKey(regkey + @"\" + MachineSubKeys[c]);
+                    key = Registry.LocalMachine.OpenSubKey(regkey + @"\" + subKeys[c]);
                 }
                 else
                 {
-                    key = Registry.CurrentUser.OpenSubKey(regkey + @"\" + MachineSubKeys[c]);
+                    key = Registry.CurrentUser.OpenSubKey(regkey + @"\" + subKeys[c]);
                 }
 
                 if (key != null)
@@ -240,9 +240,9 @@ namespace InstalledProgramScanner
                             try
                             {
                                 Bitmap displayIconBMP = icon.ToBitmap();
-                                string id = key.GetValue("DisplayIcon").ToString();
+                                string iconPath = key.GetValue("DisplayIcon").ToString();
                                 Bitmap file;
-                                using (Icon displayIcon = Icon.ExtractAssociatedIcon(id))
+                                using (Icon displayIcon = Icon.ExtractAssociatedIcon(iconPath))
                                 {
                                     file = displayIcon.ToBitmap();
                                 }
@@ -263,7 +263,7 @@ namespace InstalledProgramScanner
                             catch { }
                         }
 
-                        dict.Add(MachineSubKeys[c], new InstalledPrograms.InstalledProgram(CountWords(MachineSubKeys[c], false) + matches, key));
+                        dict.Add(subKeys[c], new InstalledPrograms.InstalledProgram(CountWords(subKeys[c], false) + matches, key));
                     }
                 }
             }
@@ -273,14 +273,15 @@ namespace InstalledProgramScanner
 
         /// <summary>
         /// Returns the number of pieces after splitting on a single space, so empty segments count.
-        /// "a  b" gives 3. When b is true, version words, bracketed text, numbers and the listed
-        /// tokens are removed first. "Foo 2.0" becomes "Foo ", which still splits into 2.
+        /// "a  b" gives 3. When stripVersionText is true, version words, bracketed text, numbers
+        /// and the listed tokens are removed first. "Foo 2.0" becomes "Foo ", which still splits
+        /// into 2.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static int CountWords(string str, bool b)
+        public static int CountWords(string str, bool stripVersionText)
         {
             int words = 0;
-            if (b == false)
+            if (stripVersionText == false)
             {
                 words = str.Split(' ').Length;
             }
@@ -295,21 +296,20 @@ namespace InstalledProgramScanner
         }
 
         /// <summary>
-        /// Collects the subkeys whose Publisher or InstallLocation value contains publisher,
+        /// Collects the subkeys whose Publisher or InstallLocation value contains searchText,
         /// compared case-insensitively. Publisher hits take precedence over InstallLocation hits.
         /// If neither produced a hit, the result comes from ProgramFinder.FindMatches over the
         /// entries that have an UninstallString.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static Dictionary<string, InstalledPrograms.InstalledProgram> SearchRegistryMatches(string[] patterns, string publisher, SearchScope scope, string[] MachineSubKeys, string[] UserSubKeys, string regkey, string usrregkey, Icon icon)
+        public static Dictionary<string, InstalledPrograms.InstalledProgram> SearchRegistryMatches(string[] valueNames, string searchText, SearchScope scope, string[] MachineSubKeys, string[] UserSubKeys, string regkey, string usrregkey, Icon icon)
         {
             // scope chooses the subkey list, the hive and the path: usrregkey for the user,
             // regkey for the machine.
             string[] keys = scope == SearchScope._User ? UserSubKeys : MachineSubKeys;
             RegistryKey root = scope == SearchScope._User ? Registry.CurrentUser.OpenSubKey(usrregkey, false) : Registry.LocalMachine.OpenSubKey(regkey, false);
-            Dictionary<string, InstalledPrograms.InstalledProgram> keysWithMatches = new Dictionary<string, InstalledPrograms.InstalledProgram>();
-            Dictionary<string, InstalledPrograms.InstalledProgram> possibliKeys1 = new Dictionary<string, InstalledPrograms.InstalledProgram>();
-            Dictionary<string, InstalledPrograms.InstalledProgram> possibliKeys = new Dictionary<string, InstalledPrograms.InstalledProgram>();
+            Dictionary<string, InstalledPrograms.InstalledProgram> publisherMatches = new Dictionary<string, InstalledPrograms.InstalledProgram>();
+            Dictionary<string, InstalledPrograms.InstalledProgram> locationMatches = new Dictionary<string, InstalledPrograms.InstalledProgram>();
             RegistryKey key;
             string DisplayName;
             int matches;
@@ -322,17 +322,17 @@ namespace InstalledProgramScanner
                 {
                     foreach (string k in keys)
                     {
-                        foreach (string p in patterns)
+                        foreach (string valueName in valueNames)
                         {
-                            if (root.OpenSubKey(k) != null && root.OpenSubKey(k).GetValue(p) != null && root.OpenSubKey(k).GetValue("DisplayName") != null && root.OpenSubKey(k).GetValue(p).ToString().ToLower().Contains(publisher.ToLower()))
+                            if (root.OpenSubKey(k) != null && root.OpenSubKey(k).GetValue(valueName) != null && root.OpenSubKey(k).GetValue("DisplayName") != null && root.OpenSubKey(k).GetValue(valueName).ToString().ToLower().Contains(searchText.ToLower()))
                             {
                                 key = root.OpenSubKey(k);
-                                if (key != null && key.GetValueNames().Contains(p))
+                                if (key != null && key.GetValueNames().Contains(valueName))
                                 {
-                                    // The dictionary key is the matched value with the publisher
+                                    // The dictionary key is the matched value with the searchText
                                     // text removed. Several subkeys with the same stripped value
                                     // collapse to the first one found.
-                                    DisplayName = key.GetValue(p).ToString().Trim().Replace(publisher, "");
+                                    DisplayName = key.GetValue(valueName).ToString().Trim().Replace(searchText, "");
                                     matches = 0;
                                     if (icon != null && root.OpenSubKey(k).GetValue("DisplayIcon") != null)
                                     {
@@ -359,14 +359,14 @@ namespace InstalledProgramScanner
                                         catch { }
                                     }
 
-                                    switch (p)
+                                    switch (valueName)
                                     {
                                         case "Publisher":
                                             // Inside the switch, continue moves on to the next
                                             // pattern name for this subkey. A Publisher value that
-                                            // still contains publisher after the replace is
+                                            // still contains searchText after the replace is
                                             // skipped, as are duplicates.
-                                            if (possibliKeys1.ContainsKey(DisplayName) || DisplayName.Contains(publisher))
+                                            if (publisherMatches.ContainsKey(DisplayName) || DisplayName.Contains(searchText))
                                             {
                                                 continue;
                                             }
@@ -374,12 +374,12 @@ namespace InstalledProgramScanner
                                             // in the entry, so every hit from one search gets the
                                             // same base score. Only the 100-point icon bonus can
                                             // separate them.
-                                            possibliKeys1.Add(DisplayName, new InstalledPrograms.InstalledProgram(CountWords(publisher, false) + matches, key));
+                                            publisherMatches.Add(DisplayName, new InstalledPrograms.InstalledProgram(CountWords(searchText, false) + matches, key));
                                             break;
                                         case "InstallLocation":
-                                            if (!possibliKeys.ContainsKey(DisplayName))
+                                            if (!locationMatches.ContainsKey(DisplayName))
                                             {
-                                                possibliKeys.Add(DisplayName, new InstalledPrograms.InstalledProgram(CountWords(publisher, false) + matches, key));
+                                                locationMatches.Add(DisplayName, new InstalledPrograms.InstalledProgram(CountWords(searchText, false) + matches, key));
                                             }
                                             break;
 
@@ -390,15 +390,13 @@ namespace InstalledProgramScanner
                     }
                 }
 
-                if (possibliKeys1.Count > 0)
+                if (publisherMatches.Count > 0)
                 {
-                    keysWithMatches = possibliKeys1;
-                    return keysWithMatches;
+                    return publisherMatches;
                 }
-                else if (possibliKeys.Count > 0)
+                else if (locationMatches.Count > 0)
                 {
-                    keysWithMatches = possibliKeys;
-                    return keysWithMatches;
+                    return locationMatches;
                 }
                 else
                 {
@@ -425,8 +423,7 @@ namespace InstalledProgramScanner
                         }
                     }
 
-                    possibliKeys = ProgramFinder.FindMatches(publisher, dict2, regkey);
-                    return possibliKeys;
+                    return ProgramFinder.FindMatches(searchText, dict2, regkey);
                 }
             }
             catch (Exception ex)
