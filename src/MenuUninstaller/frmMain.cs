@@ -80,12 +80,12 @@ namespace MenuUninstaller
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void checkNewVersion()
         {
-            string newToolName = string.Empty;
+            string downloadUrl = string.Empty;
             string newVersion = string.Empty;
-            bool isNew = SystemHelper.CheckForUpdate(out newVersion, out newToolName);
+            bool isNew = SystemHelper.CheckForUpdate(out newVersion, out downloadUrl);
             if (InvokeRequired)
             {
-                BeginInvoke(new VersionCheckCallback(promptUpgrade), isNew, newVersion, newToolName);
+                BeginInvoke(new VersionCheckCallback(promptUpgrade), isNew, newVersion, downloadUrl);
             }
         }
 

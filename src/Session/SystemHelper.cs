@@ -51,11 +51,11 @@ namespace Session {
         private static extern IntPtr GetForegroundWindow();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static String GetLastPathSegment(String pathOld) {
+        public static String GetLastPathSegment(String path) {
             int startIndex = 0;
 
-            for (int i = pathOld.Length - 1; i >= 0; i--) {
-                if (pathOld[i] == '\\') {
+            for (int i = path.Length - 1; i >= 0; i--) {
+                if (path[i] == '\\') {
                     startIndex = i;
                     break;
                 }
@@ -64,8 +64,8 @@ namespace Session {
             // startIndex points at the backslash itself. It is turned into '\r' so that Trim
             // removes it: "C:\Apps\Foo" becomes "\rFoo" and then "Foo". A path with no backslash
             // is returned whole after trimming.
-            String programName = pathOld.Substring(startIndex,
-                pathOld.Length - startIndex).Replace('\\', '\r').Trim();
+            String programName = path.Substring(startIndex,
+                path.Length - startIndex).Replace('\\', '\r').Trim();
 
             return programName;
         }
@@ -293,7 +293,7 @@ namespace Session {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void controlUninstall(Object o, String shortcutOrPath) {
+        public static void controlUninstall(Object o, String mode) {
             try {
                 ApplicationHost.frmmain = new frmMain();
 
@@ -310,11 +310,11 @@ namespace Session {
                     List<RegistryKey> selectedRegKeys = new List<RegistryKey>();
                     // The caller must pass a string in o. Any other type throws here, and the
                     // outer catch only logs it.
-                    string INSTALL_DIR = (string)o;
+                    string programName = (string)o;
 
-                    if (shortcutOrPath == LocalizedStrings.GetString(9862)) {
+                    if (mode == LocalizedStrings.GetString(9862)) {
                         Dictionary<string, InstalledProgram> mapForAll = 
-                            (Dictionary<string, InstalledProgram>)InstalledAppScanner.FindInstalledProgram(INSTALL_DIR, "", "");
+                            (Dictionary<string, InstalledProgram>)InstalledAppScanner.FindInstalledProgram(programName, "", "");
 
                         if (mapForAll != null && mapForAll.Keys.Count > 0) {
                             foreach (var item in mapForAll) {
@@ -326,15 +326,15 @@ namespace Session {
                         }
                     }
 
-                    if (shortcutOrPath == LocalizedStrings.GetString(9886)) {
+                    if (mode == LocalizedStrings.GetString(9886)) {
                         Console.WriteLine(LocalizedStrings.GetString(9898));
                         WshShell shell = new WshShellClass();
                         link = (IWshShortcut)shell.CreateShortcut(ApplicationHost.shortcutPath);
 
                         if (link.TargetPath.Length > 0 && link.TargetPath.Contains(LocalizedStrings.GetString(9932))) {
                             // The +10 skips ten characters past the found marker, so value starts
-                            // just after it. The end marker found next bounds the slice taken at
-                            // line 316.
+                            // just after it. The end marker found next bounds the slice taken
+                            // below.
                             startIndex = (link.TargetPath.IndexOf(LocalizedStrings.GetString(9954)) + 10);
                             value = link.TargetPath.Substring(startIndex, link.TargetPath.Length - startIndex);
                             lastIndex = value.IndexOf(LocalizedStrings.GetString(9976));
@@ -381,7 +381,7 @@ namespace Session {
                             string workingDirFromLink = Directory.Exists(link.WorkingDirectory) ? link.WorkingDirectory : "";
                             string targetPathFromLink = System.IO.File.Exists(link.TargetPath) ? link.TargetPath : "";
                             Dictionary<string, InstalledProgram> parsedKeys = 
-                                (Dictionary<string, InstalledProgram>)InstalledAppScanner.FindInstalledProgram(INSTALL_DIR, workingDirFromLink, targetPathFromLink);
+                                (Dictionary<string, InstalledProgram>)InstalledAppScanner.FindInstalledProgram(programName, workingDirFromLink, targetPathFromLink);
 
                             if (parsedKeys != null && parsedKeys.Keys.Count > 0) {
                                 foreach (var item in parsedKeys) {
@@ -434,9 +434,9 @@ namespace Session {
                             // This runs as a background thread so a slow rating download never
                             // keeps the process alive after the dialog closes. Its results reach
                             // the form through Invoke.
-                            Thread threaduh = new Thread(new ParameterizedThreadStart(fetchRatingSum));
-                            threaduh.IsBackground = true;
-                            threaduh.Start(uninstString);
+                            Thread ratingThread = new Thread(new ParameterizedThreadStart(fetchRatingSum));
+                            ratingThread.IsBackground = true;
+                            ratingThread.Start(uninstString);
                             Timer.Stop();
                             System.Console.WriteLine(LocalizedStrings.GetString(10440), Timer.Elapsed);
                         } else {
@@ -446,35 +446,35 @@ namespace Session {
 
                         if (ApplicationHost.frmmain.showDialogUninstallMode(uninstString,
                             System.Windows.Forms.Cursor.Position) == DialogResult.OK) {
-                            UninstallInfo myCls = new UninstallInfo();
-                            myCls.SoftwareName = selectedRegKeys[0].GetValue(
+                            UninstallInfo uninstallInfo = new UninstallInfo();
+                            uninstallInfo.SoftwareName = selectedRegKeys[0].GetValue(
                                 LocalizedStrings.GetString(10510)).ToString();
                             // Each optional value falls back to a fixed string when the registry
                             // key lacks it, so the report always has every field filled.
-                            myCls.SetVersion(selectedRegKeys[0].GetValueNames().Contains(LocalizedStrings.GetString(10536)) ?
+                            uninstallInfo.SetVersion(selectedRegKeys[0].GetValueNames().Contains(LocalizedStrings.GetString(10536)) ?
                                 selectedRegKeys[0].GetValue(LocalizedStrings.GetString(10630)).ToString() :
                                 (selectedRegKeys[0].GetValueNames().Contains(LocalizedStrings.GetString(10554)) ?
                                     selectedRegKeys[0].GetValue(LocalizedStrings.GetString(10598)).ToString() :
                                     LocalizedStrings.GetString(10586)
                                 )
                             );
-                            myCls.Publisher = selectedRegKeys[0].GetValueNames().Contains(LocalizedStrings.GetString(10648)) ?
+                            uninstallInfo.Publisher = selectedRegKeys[0].GetValueNames().Contains(LocalizedStrings.GetString(10648)) ?
                                 selectedRegKeys[0].GetValue(LocalizedStrings.GetString(10682)).ToString() :
                                     LocalizedStrings.GetString(10670);
 
-                            myCls.SetInstallDate(selectedRegKeys[0].GetValueNames().Contains(LocalizedStrings.GetString(10704)) ?
+                            uninstallInfo.SetInstallDate(selectedRegKeys[0].GetValueNames().Contains(LocalizedStrings.GetString(10704)) ?
                                 selectedRegKeys[0].GetValue(LocalizedStrings.GetString(10742)).ToString() :
                                     LocalizedStrings.GetString(10730));
 
-                            myCls.EstimatedSize = selectedRegKeys[0].GetValueNames().Contains(
+                            uninstallInfo.EstimatedSize = selectedRegKeys[0].GetValueNames().Contains(
                                 LocalizedStrings.GetString(10768)) ?
                                 selectedRegKeys[0].GetValue(LocalizedStrings.GetString(10804)).ToString() :
                                     LocalizedStrings.GetString(10798);
 
                             // This thread is a foreground thread, so the report upload can finish
                             // even after the dialog and the uninstall have returned.
-                            Thread threaduh = new Thread(new ParameterizedThreadStart(SendStatusDataThread));
-                            threaduh.Start(myCls);
+                            Thread reportThread = new Thread(new ParameterizedThreadStart(SendStatusDataThread));
+                            reportThread.Start(uninstallInfo);
 
                             // The uninstall command runs only after the user confirms with OK.
                             // Cancelling leaves the system untouched and sends no report.
@@ -502,11 +502,11 @@ namespace Session {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void SendStatusDataThread(object myClsObject) {
-            UninstallInfo myCls = (UninstallInfo)myClsObject;
+        private static void SendStatusDataThread(object uninstallInfoObject) {
+            UninstallInfo uninstallInfo = (UninstallInfo)uninstallInfoObject;
 
-            SendUninstallReport(myCls.SoftwareName, myCls.Publisher, myCls.GetVersion(),
-                myCls.GetInstallDate(), myCls.EstimatedSize);
+            SendUninstallReport(uninstallInfo.SoftwareName, uninstallInfo.Publisher,
+                uninstallInfo.GetVersion(), uninstallInfo.GetInstallDate(), uninstallInfo.EstimatedSize);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -672,8 +672,8 @@ namespace Session {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void ProcessUninstallKeys(List<RegistryKey> uninstallString, UninstallChoiceMode choiceMode) {
-            RunUninstallCommands(uninstallString, choiceMode);
+        public static void ProcessUninstallKeys(List<RegistryKey> uninstallKeys, UninstallChoiceMode choiceMode) {
+            RunUninstallCommands(uninstallKeys, choiceMode);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -797,47 +797,47 @@ namespace Session {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void RunCommandLine(String filename, String args, ref String stdOutput, ref String stdError) {
-            System.Diagnostics.Process iChat = null;
+            System.Diagnostics.Process process = null;
 
             try {
-                iChat = new System.Diagnostics.Process();
+                process = new System.Diagnostics.Process();
 
-                String tempString = String.Format(CultureInfo.InvariantCulture, LocalizedStrings.GetString(12738), System.Environment.SystemDirectory);
-                String ichatFilename = String.Format(CultureInfo.InvariantCulture, LocalizedStrings.GetString(12764), filename);
+                String commandShell = String.Format(CultureInfo.InvariantCulture, LocalizedStrings.GetString(12738), System.Environment.SystemDirectory);
+                String arguments = String.Format(CultureInfo.InvariantCulture, LocalizedStrings.GetString(12764), filename);
 
 
                 if (args != null && args.Length > 0) {
-                    ichatFilename = ichatFilename + String.Format(CultureInfo.InvariantCulture,
+                    arguments = arguments + String.Format(CultureInfo.InvariantCulture,
                         LocalizedStrings.GetString(12780), args, System.Globalization.CultureInfo.
                         InvariantCulture);
                 }
 
-                ProcessStartInfo ichatProcessInfo = new ProcessStartInfo(tempString, ichatFilename);
-                ichatProcessInfo.CreateNoWindow = true;
-                ichatProcessInfo.UseShellExecute = false;
-                ichatProcessInfo.RedirectStandardOutput = true;
-                ichatProcessInfo.RedirectStandardInput = true;
-                ichatProcessInfo.RedirectStandardError = true;
-                iChat.StartInfo = ichatProcessInfo;
+                ProcessStartInfo processInfo = new ProcessStartInfo(commandShell, arguments);
+                processInfo.CreateNoWindow = true;
+                processInfo.UseShellExecute = false;
+                processInfo.RedirectStandardOutput = true;
+                processInfo.RedirectStandardInput = true;
+                processInfo.RedirectStandardError = true;
+                process.StartInfo = processInfo;
 
-                iChat.Start();
+                process.Start();
 
                 // Standard output is read on its own while standard error is read to the end, so
                 // neither pipe fills up and stalls the child.
-                var stdOutputReader = iChat.StandardOutput.ReadToEndAsync();
-                stdError = iChat.StandardError.ReadToEnd();
-                iChat.WaitForExit();
+                var stdOutputReader = process.StandardOutput.ReadToEndAsync();
+                stdError = process.StandardError.ReadToEnd();
+                process.WaitForExit();
                 stdOutput = stdOutputReader.Result;
 
-                iChat.WaitForExit();
+                process.WaitForExit();
             } catch (System.ComponentModel.Win32Exception ex) {
                 System.Console.WriteLine(LocalizedStrings.GetString(12792), ex.ToString());
             } catch (System.Exception ex) {
                 System.Console.WriteLine(LocalizedStrings.GetString(12872), ex.ToString());
             } finally {
-                iChat.Close();
-                iChat.Dispose();
-                iChat = null;
+                process.Close();
+                process.Dispose();
+                process = null;
             }
         }
 
@@ -920,9 +920,9 @@ namespace Session {
                 // The text before the first separator, plus a fixed suffix, forms the candidate
                 // file path. Any failure, or a path that fails either check, returns null.
                 args = args.Replace(LocalizedStrings.GetString(13042), "");
-                string[] separator4 = { LocalizedStrings.GetString(13048) };
+                string[] separator = { LocalizedStrings.GetString(13048) };
                 string[] filePath = null;
-                filePath = args.Split(separator4, StringSplitOptions.None);
+                filePath = args.Split(separator, StringSplitOptions.None);
                 String path1 = filePath[0] + LocalizedStrings.GetString(13060);
 
                 if (!path1.ToLower().Contains(LocalizedStrings.GetString(13072)) && System.IO.File.Exists(path1)) {
@@ -961,7 +961,7 @@ namespace Session {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static String getData(String input) {
+        private static String FormatInstallDate(String input) {
             int year;
             int month;
             int day;
@@ -985,12 +985,12 @@ namespace Session {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SendUninstallReport(String programName, String publisher,
-            String version, String firstSeen, String size) {
+            String version, String installDate, String size) {
             try {
                 // An empty date or size is replaced by a fixed placeholder before the fields are
                 // joined.
-                string firstSeen1 = (firstSeen.Length > 0 ? getData(firstSeen) : LocalizedStrings.GetString(13136));
-                string size1 = (size.Length > 0 ? size : LocalizedStrings.GetString(13156));
+                string formattedInstallDate = (installDate.Length > 0 ? FormatInstallDate(installDate) : LocalizedStrings.GetString(13136));
+                string sizeText = (size.Length > 0 ? size : LocalizedStrings.GetString(13156));
 
                 // The same field string is appended to the URL and also sent as the request body.
                 // The texts are escaped, so that a name such as "A & B" stays one field.
@@ -1001,8 +1001,8 @@ namespace Session {
                                  LocalizedStrings.GetString(13268) + RatingIndex +
                                  LocalizedStrings.GetString(13298) + ReasonIndex +
                                  LocalizedStrings.GetString(13328) + Uri.EscapeDataString(ReasonText) +
-                                 LocalizedStrings.GetString(13356) + firstSeen1 +
-                                 LocalizedStrings.GetString(13386) + size1;
+                                 LocalizedStrings.GetString(13356) + formattedInstallDate +
+                                 LocalizedStrings.GetString(13386) + sizeText;
 
                 string url = LocalizedStrings.GetString(13420) + content;
 
@@ -1058,14 +1058,14 @@ namespace Session {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool CheckForUpdate(out String softwareVersion, out String releaseNotes) {
+        public static bool CheckForUpdate(out String softwareVersion, out String downloadUrl) {
             bool isNewVersionAvailable = false;
 
             softwareVersion = String.Empty;
-            releaseNotes = String.Empty;
+            downloadUrl = String.Empty;
 
             System.Version onlineVersion = null;
-            String notes = "";
+            String onlineDownloadUrl = "";
             XmlTextReader reader = null;
 
             try {
@@ -1074,7 +1074,7 @@ namespace Session {
                 reader.DtdProcessing = DtdProcessing.Prohibit;
                 reader.MoveToContent();
 
-                String onlyElementTag = "";
+                String elementName = "";
 
                 if ((reader.NodeType == XmlNodeType.Element) && (reader.Name == 
                     LocalizedStrings.GetString(13938))) {
@@ -1082,13 +1082,13 @@ namespace Session {
                     // most recent start element, so the tag name is not cleared at end tags.
                     while (reader.Read()) {
                         if (reader.NodeType == XmlNodeType.Element) {
-                            onlyElementTag = reader.Name;
+                            elementName = reader.Name;
                         } else {
                             if ((reader.NodeType == XmlNodeType.Text) && (reader.HasValue)) {
-                                if (onlyElementTag == LocalizedStrings.GetString(13964)) {
+                                if (elementName == LocalizedStrings.GetString(13964)) {
                                     onlineVersion = new System.Version(reader.Value);
-                                } else if (onlyElementTag == LocalizedStrings.GetString(13982)) {
-                                    notes = reader.Value;
+                                } else if (elementName == LocalizedStrings.GetString(13982)) {
+                                    onlineDownloadUrl = reader.Value;
                                 }
                             }
                         }
@@ -1104,7 +1104,7 @@ namespace Session {
                 }
 
                 softwareVersion = onlineVersion.ToString();
-                releaseNotes = notes;
+                downloadUrl = onlineDownloadUrl;
 
                 return isNewVersionAvailable;
             } catch (Exception ex) {
