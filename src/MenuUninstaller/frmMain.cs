@@ -120,7 +120,7 @@ namespace MenuUninstaller
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DialogResult showDialogUninstallMode(string messgae, Point startupPosition)
+        public DialogResult showDialogUninstallMode(string message, Point startupPosition)
         {
             // Top and Left are applied before ShowDialog, so the caller's position is used rather
             // than the default centering. The result comes from SystemHelper.LastDialogResult,
@@ -130,7 +130,7 @@ namespace MenuUninstaller
             this.Top = startupPosition.Y;
             this.Left = startupPosition.X;
 
-            lblMessage.Text = messgae;
+            lblMessage.Text = message;
             this.ShowDialog();
             return SystemHelper.LastDialogResult;
         }
@@ -140,14 +140,14 @@ namespace MenuUninstaller
         /// shows the error icon. The result comes from LastDialogResult, as in uninstall mode.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DialogResult showDialogErrorMode(string messgae, Point startupPosition)
+        public DialogResult showDialogErrorMode(string message, Point startupPosition)
         {
             WindowState = FormWindowState.Normal;
             this.Top = startupPosition.Y;
             this.Left = startupPosition.X;
             pcbSend.Visible = false;
             rater1.LabelText = "";
-            lblMessage.Text = messgae;
+            lblMessage.Text = message;
             picIcon.Image = global::MenuUninstaller.Properties.Resources.error;
             this.ShowDialog();
             return SystemHelper.LastDialogResult;
@@ -197,7 +197,7 @@ namespace MenuUninstaller
         /// Windows then moves the window as if its title bar had been grabbed.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void titlePanel_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void frmMain_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
@@ -213,43 +213,30 @@ namespace MenuUninstaller
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void notifyIcon_BalloonTipClosed(object sender, EventArgs e)
+        private void frmMain_Load(object sender, EventArgs e)
         {
             if (ApplicationHost.mainForm.InvokeRequired)
             {
-                ApplicationHost.mainForm.BeginInvoke(new TrayCloseCallback(notifyIcon_BalloonTipClosedUpdateUI));
+                ApplicationHost.mainForm.BeginInvoke(new TrayCloseCallback(CloseTrayForm));
             }
         }
 
         // Method to be accessed from another thread
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void notifyIcon_BalloonTipClosedUpdateUI()
+        private void CloseTrayForm()
         {
             ApplicationHost.mainForm.m_SysTrayNotify.Visibility = false;
             ApplicationHost.mainForm.Close();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void pcbXLong_Click(object sender, EventArgs e)
-        {
-            sendFeedback();
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void pcbCancel_Click2(object sender, EventArgs e)
-        {
-            SystemHelper.LastDialogResult = DialogResult.Cancel;
-            Close();
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void p1_MouseEnter(object sender, EventArgs e)
+        private void pcbCancel_MouseEnter(object sender, EventArgs e)
         {
             pcbCancel.Image = global::MenuUninstaller.Properties.Resources.cancel_on;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void p1_MouseLeave(object sender, EventArgs e)
+        private void pcbCancel_MouseLeave(object sender, EventArgs e)
         {
             pcbCancel.Image = global::MenuUninstaller.Properties.Resources.cancel_off;
         }
@@ -274,13 +261,6 @@ namespace MenuUninstaller
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void pcbOk_Click(object sender, EventArgs e)
-        {
-            SystemHelper.LastDialogResult = DialogResult.OK;
-            Close();
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void pcbOk_Click2(object sender, EventArgs e)
         {
             SystemHelper.LastDialogResult = DialogResult.OK;
             Close();
@@ -413,7 +393,7 @@ namespace MenuUninstaller
             this.lblUsersSay.Size = new System.Drawing.Size(283, 21);
             this.lblUsersSay.TabIndex = 14;
             // 
-            // p1
+            // pcbCancel
             // 
             this.pcbCancel.BackColor = System.Drawing.Color.Transparent;
             this.pcbCancel.Cursor = System.Windows.Forms.Cursors.Hand;
@@ -424,9 +404,9 @@ namespace MenuUninstaller
             this.pcbCancel.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
             this.pcbCancel.TabIndex = 12;
             this.pcbCancel.TabStop = false;
-            this.pcbCancel.Click += new System.EventHandler(this.pcbCancel_Click2);
-            this.pcbCancel.MouseEnter += new System.EventHandler(this.p1_MouseEnter);
-            this.pcbCancel.MouseLeave += new System.EventHandler(this.p1_MouseLeave);
+            this.pcbCancel.Click += new System.EventHandler(this.pcbCancel_Click);
+            this.pcbCancel.MouseEnter += new System.EventHandler(this.pcbCancel_MouseEnter);
+            this.pcbCancel.MouseLeave += new System.EventHandler(this.pcbCancel_MouseLeave);
             // 
             // pcbSend
             // 
@@ -439,7 +419,7 @@ namespace MenuUninstaller
             this.pcbSend.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
             this.pcbSend.TabIndex = 16;
             this.pcbSend.TabStop = false;
-            this.pcbSend.Click += new System.EventHandler(this.pcbXLong_Click);
+            this.pcbSend.Click += new System.EventHandler(this.pcbSend_Click);
             this.pcbSend.MouseEnter += new System.EventHandler(this.pcbSend_MouseEnter);
             this.pcbSend.MouseLeave += new System.EventHandler(this.pcbSend_MouseLeave);
             // 
@@ -496,7 +476,7 @@ namespace MenuUninstaller
             this.pcbFeature.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
             this.pcbFeature.TabIndex = 18;
             this.pcbFeature.TabStop = false;
-            this.pcbFeature.Click += new System.EventHandler(this.pcbOk_Click2);
+            this.pcbFeature.Click += new System.EventHandler(this.pcbOk_Click);
             // 
             // frmMain
             // 
@@ -520,8 +500,8 @@ namespace MenuUninstaller
             this.Name = "frmMain";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Smart Uninstaller";
-            this.Load += new System.EventHandler(this.notifyIcon_BalloonTipClosed);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.titlePanel_MouseDown);
+            this.Load += new System.EventHandler(this.frmMain_Load);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.frmMain_MouseDown);
             ((System.ComponentModel.ISupportInitialize)(this.picIcon)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.rater1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pcbCancel)).EndInit();

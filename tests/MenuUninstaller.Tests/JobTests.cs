@@ -47,7 +47,7 @@ namespace MenuUninstaller.Tests
             RunDialog(() => ApplicationHost.Main(new[] { link }), dialog =>
             {
                 shown = Field<Label>(dialog, "lblMessage").Text;
-                Handler(dialog, "pcbOk_Click2");
+                Handler(dialog, "pcbOk_Click");
             });
 
             Assert.Equal("Remove Foo App", shown);
@@ -66,7 +66,7 @@ namespace MenuUninstaller.Tests
             WriteShellLink(ApplicationHost.shortcutPath, "/opt/foo/foo.exe", WorkFolder);
             string log = Log(11480);
 
-            RunDialog(() => SystemHelper.controlUninstall("Foo App", "s9886"), dialog => Handler(dialog, "pcbCancel_Click2"));
+            RunDialog(() => SystemHelper.controlUninstall("Foo App", "s9886"), dialog => Handler(dialog, "pcbCancel_Click"));
 
             Assert.Equal(DialogResult.Cancel, SystemHelper.LastDialogResult);
             Assert.Equal(log, Log(11480));
@@ -88,7 +88,7 @@ namespace MenuUninstaller.Tests
                 shown = Field<Label>(dialog, "lblMessage").Text;
                 send = Field<PictureBox>(dialog, "pcbSend").Visible;
                 rater = dialog.rater1.LabelText;
-                Handler(dialog, "pcbCancel_Click2");
+                Handler(dialog, "pcbCancel_Click");
             });
 
             Assert.Equal("Remove Bar Tool", shown);
@@ -118,7 +118,7 @@ namespace MenuUninstaller.Tests
                 shown = Field<Label>(dialog, "lblMessage").Text;
                 send = Field<PictureBox>(dialog, "pcbSend").Visible;
                 icon = ((Bitmap)dialog.picIcon.Image).GetPixel(0, 0);
-                Handler(dialog, "pcbOk_Click2");
+                Handler(dialog, "pcbOk_Click");
             });
 
             Assert.Equal(shortcutExists ? "s10834" : "s10902", shown);
@@ -282,7 +282,7 @@ namespace MenuUninstaller.Tests
                 dialogShown = ApplicationHost.frmmain.Visible;
                 prompt.DialogResult = DialogResult.No;
             }));
-            ApplicationHost.frmmain.Invoke(new MethodInvoker(() => Handler(ApplicationHost.frmmain, "pcbCancel_Click2")));
+            ApplicationHost.frmmain.Invoke(new MethodInvoker(() => Handler(ApplicationHost.frmmain, "pcbCancel_Click")));
 
             Assert.True(thread.Join(10000), "the dialog did not close");
             Assert.Equal("s14699.1s202", text);

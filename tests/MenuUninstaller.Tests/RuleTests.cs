@@ -83,7 +83,7 @@ namespace MenuUninstaller.Tests
             RunDialog(() => ApplicationHost.Main(new[] { link }), dialog =>
             {
                 shown = Field<Label>(dialog, "lblMessage").Text;
-                Handler(dialog, "pcbCancel_Click2");
+                Handler(dialog, "pcbCancel_Click");
             });
 
             Assert.Equal("{s10124-s10130}", ApplicationHost.parsedString);
