@@ -693,27 +693,27 @@ namespace InstalledProgramScanner
         }
 
         /// <summary>
-        /// DeleteSubKey fails when the key still has subkeys. sClassName2 is removed before
-        /// CommandName, so it must not be a parent of anything still present. Exceptions propagate
+        /// DeleteSubKey fails when the key still has subkeys. convertedClassName is removed before
+        /// commandName, so it must not be a parent of anything still present. Exceptions propagate
         /// to the caller.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void UnregisterShellMenu(string CommandName, string sClassName2)
+        public static void UnregisterShellMenu(string commandName, string convertedClassName)
         {
             try
             {
-                RegistryKey deleteKey = Registry.ClassesRoot.OpenSubKey(sClassName2);
+                RegistryKey deleteKey = Registry.ClassesRoot.OpenSubKey(convertedClassName);
                 if (deleteKey != null)
                 {
                     // The handle from the existence check is closed before the key is deleted.
                     deleteKey.Close();
-                    Registry.ClassesRoot.DeleteSubKey(sClassName2);
+                    Registry.ClassesRoot.DeleteSubKey(convertedClassName);
                 }
-                deleteKey = Registry.ClassesRoot.OpenSubKey(CommandName);
+                deleteKey = Registry.ClassesRoot.OpenSubKey(commandName);
                 if (deleteKey != null)
                 {
                     deleteKey.Close();
-                    Registry.ClassesRoot.DeleteSubKey(CommandName);
+                    Registry.ClassesRoot.DeleteSubKey(commandName);
                 }
             }
             catch (Exception ex)
