@@ -363,7 +363,7 @@ namespace InstalledProgramScanner
                                     {
                                         case "Publisher":
                                             // Inside the switch, continue moves on to the next
-                                            // pattern name for this subkey. A Publisher value that
+                                            // value name for this subkey. A Publisher value that
                                             // still contains searchText after the replace is
                                             // skipped, as are duplicates.
                                             if (publisherMatches.ContainsKey(DisplayName) || DisplayName.Contains(searchText))
