@@ -329,7 +329,7 @@ namespace InstalledProgramScanner
                                 key = root.OpenSubKey(k);
                                 if (key != null && key.GetValueNames().Contains(valueName))
                                 {
-                                    // The dictionary key is the matched value with the searchText
+                                    // The dictionary key is the matched value with the search
                                     // text removed. Several subkeys with the same stripped value
                                     // collapse to the first one found.
                                     DisplayName = key.GetValue(valueName).ToString().Trim().Replace(searchText, "");
